@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Jitters a transform around its rest position until the shake time runs out, then puts it back.
+/// </summary>
+public class GameObjShake : MonoBehaviour 
+{
+	public Transform camTransform;
+	public float shake = 0f;
+	public float shakeAmount = 0.7f;
+	public float decreaseFactor = 1.0f;
+	public float frame = 1.0f;
+
+	Vector3 originalPos;
+
+	void Awake()
+	{
+		if (camTransform == null) 
+		{
+			camTransform = (GetComponent(typeof(Transform)) as Transform);
+		}
+	}
+
+	void OnEnable()
+	{
+		// The rest position is captured again on each enable and on each BeginShake. Starting a
+		// shake while one is running takes the displaced position as the new rest.
+		originalPos = camTransform.localPosition;
+	}
+	/// <summary>
+	/// 设置摇晃持续时间
+	/// </summary>
+	/// <param name="duration">持续时间</param>
+	public void BeginShake(float duration)
+	{
+		shake = duration;
+		originalPos = camTransform.localPosition;
+	}
+
+	void Update()
+	{
+		if (shake > 0)
+		{
+			// Each axis offset falls in -1 to -1+shakeAmount. With 0.7 that is -1 to -0.3, scaled
+			// by frame.
+			Vector3 e = new Vector3(-1 + Random.value * shakeAmount, -1 + Random.value * shakeAmount, 0)*frame;
+			camTransform.localPosition = originalPos + e;
+
+			// decreaseFactor 2 makes a 1-second shake last half a second.
+			shake -= Time.deltaTime * decreaseFactor;
+		}
+		else
+		{
+			shake = 0f;
+			camTransform.localPosition = originalPos;
+		}
+	}
+}
