@@ -89,7 +89,7 @@ public class CameraManager : MonoBehaviour
 		distInitBtwArrowAndBridle = brildeZ - arrowPos.z;
 		float distBridle = 10;
 		// Modes not listed keep the default distance of 10.
-		if (GameDataManager.gameMode == GameMode.soloLevel|| GameDataManager.gameMode == GameMode.mission) {  
+		if (GameDataManager.gameMode == GameMode.train|| GameDataManager.gameMode == GameMode.mission) {  
             GameLevData data =  GameDataManager.GetGameLevData();
             // Each bridle index adds a further step. For example, a base of 20 plus 5 times index
             // 2 gives 30.
@@ -451,9 +451,9 @@ public class CameraManager : MonoBehaviour
         {
             CameraFollowArrowClassicProc();
         }
-        else if (GameDataManager.gameMode == GameMode.soloLevel || GameDataManager.gameMode == GameMode.mission)
+        else if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.mission)
         {
-            if (gameControl.IsLastArrowHitTarget() || gameControl.shootResult == ShootResult.goodHit)
+            if (gameControl.IsLastArrowHitTarget() || gameControl.shootResult == ShootResult.perfecet)
             {
                 CameraFollowPerfectArrow();
             }
@@ -464,7 +464,7 @@ public class CameraManager : MonoBehaviour
         }
         else if (GameDataManager.gameMode == GameMode.course)
         {
-            if (gameControl.shootResult == ShootResult.goodHit)
+            if (gameControl.shootResult == ShootResult.perfecet)
             {
                 CameraFollowPerfectArrow();
             }
@@ -1067,7 +1067,7 @@ public class CameraManager : MonoBehaviour
         {
             ShowClassicPalyerTurn();
         }
-        else if (GameDataManager.gameMode == GameMode.soloLevel|| GameDataManager.gameMode == GameMode.mission)
+        else if (GameDataManager.gameMode == GameMode.train|| GameDataManager.gameMode == GameMode.mission)
         {
             ShowSinglePalyerTurn();
         }

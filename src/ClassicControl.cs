@@ -320,11 +320,11 @@ using DG.Tweening;
 			// Bow and shooter are hidden at release and restored shortly after, so the arrow
 			// leaves the bow visually first.
 			Invoke("ResetBowAndShooter",0.12f);
-			StartCoroutine(shooterManager.ShowArrowEffectDelay());
+			StartCoroutine(shooterManager.ShowArrowEffectDelay(0f));
 
 			ClassicDentargMatch.GetInstance().AddArrowCount();
 			cameraManager.ResetViewField();
-			StartCoroutine(PlayArrowShotingSoundDelay());
+			StartCoroutine(PlayArrowShotingSoundDelay(0f));
 		}
 
 		public override void FinishGame( )

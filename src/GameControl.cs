@@ -947,7 +947,7 @@ public class GameControl : MonoBehaviour
         //计算得到风力施加下的速度
         float velocity = environmentManager.windImpulse / rb.mass;
 
-        if (environmentManager.windDirection == WindDirection.windToRight)
+        if (environmentManager.windDirection == WindDirection.right)
         {
             windOffset.x = velocity * shootTime;
         }

@@ -103,7 +103,7 @@ public class GiftBoxUi : MonoBehaviour {
 	private void SetDesc(GameObject item,GiftType type)
 	{
 		GiftData gifData = GiftDataManager.GetGiftData(type);
-		if (type == GiftType.xadv)
+		if (type == GiftType.winGame)
 		{
 			item.transform.Find("txtDesc").GetComponent<Text>().text = DescManager.ParseDescString(gifData.desc,0) + GiftDataManager.GetCurGiftLevCount(type);
 		}

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GiftType 
-{
-	gradeLev = 0,
-	winGame=1
-}
-
 public class GiftLevData 
 {
 	public int min;

@@ -144,8 +144,8 @@ public class RechargeDataManager
 	//可以充值的东西
 	public static RechargeData GetRechargeData (CurrencyType type,int index) 
 	{
-		// Every type other than coin reads the diamond list.
-		if (type == CurrencyType.coin) 
+		// Every type other than gold reads the diamond list.
+		if (type == CurrencyType.gold) 
 		{
 			return GetGoldData (index);
 		} 

@@ -303,7 +303,7 @@ public class ShooterManager : MonoBehaviour {
                 // 只用在主角身上有关系
                 gameControl.setShootStatus(ShootStatus.aiming);
 
-                if (GameDataManager.gameMode == GameMode.classic || GameDataManager.gameMode == GameMode.mission) {
+                if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.mission) {
                     var btnpause=gameUiManager.btnPauseGame.gameObject;
                     btnpause.SetActive(false);
                 }

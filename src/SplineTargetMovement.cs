@@ -17,7 +17,7 @@ public class SplineTargetMovement : TargetMovement
 
     protected override void InitTargetMoveParam()
     {
-        if (GameDataManager.gameMode == GameMode.classic || GameDataManager.gameMode == GameMode.mission)
+        if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.mission)
         {
             var lev =GameDataManager.GetGameLevData();
             movenType = lev.bridleMoveType;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using OurUtilities;
 
 /// <summary>
 /// Menu screen for a training stage: shows the three score targets and starts play by spending one

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using OurUtilities;
 
 // Try Equip
 public class TryEquipPush : EquipPush {

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.EventSystems.UIBehaviour (base of the UI components); no event system is simulated.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+}
