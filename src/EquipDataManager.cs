@@ -45,8 +45,8 @@ public class EquipDataManager
         LoadRecommendedEquip();
         ResetLevPushEquip();
 
-        // Types are assumed to run 1..bow with no gaps, so each pass covers one type slot.
-        for (int i = 1; i <= (int)EquipType.bow; i++)
+        // Types run 1..equipTypeCount with no gaps, so each pass covers one type slot.
+        for (int i = 1; i <= equipTypeCount; i++)
         {
             RefreshGrpShowData((EquipType)i);
         }
@@ -344,7 +344,7 @@ public class EquipDataManager
 
         List<int> tempStatus = new List<int>();
 
-        for (int i = 1; i <= (int)EquipType.bow; i++)
+        for (int i = 1; i <= equipTypeCount; i++)
         {
             RefreshRecommendedType((EquipType)i);
 
@@ -682,8 +682,7 @@ public class EquipDataManager
 
     public static void ChangeRecommandStatus(EquipType type, EquipRecomStatus status)
     {
-        // Only types up to bow have status slots.
-        if ((int)type > (int)EquipType.bow)
+        if ((int)type > equipTypeCount)
         {
             Debug.LogError("ChangeRecommandStatus failed, type=" + type);
             return;
@@ -692,7 +691,7 @@ public class EquipDataManager
         equipRecomStatus[((int)type) - 1] = status;
         
         List<int> equipRecomStatus2 = new List<int>();
-        for (int i = 0; i < (int)(EquipType.bow); i++)
+        for (int i = 0; i < equipTypeCount; i++)
         {
             equipRecomStatus2.Add((int)equipRecomStatus[i]);
         }
@@ -701,7 +700,7 @@ public class EquipDataManager
 
     public static EquipRecomStatus GetRecommandStatus(EquipType type)
     {
-        if ((int)type > (int)EquipType.bow)
+        if ((int)type > equipTypeCount)
         {
             Debug.LogError("GetRecommandStatus failed, type=" + type);
             return EquipRecomStatus.invalid;

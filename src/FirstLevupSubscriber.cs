@@ -20,7 +20,9 @@ public class FirstLevupSubscriber : GameEventSubscriber
 		EquipDataManager.SetCurEquipId(EquipType.bow, equipId);
 
 		//显示动画文字并不弹出界面
-		UIBaseManager.PushNewBorder("btmGiveAway", cvsParent.transform, BorderShowMode.scaleUp, null);
+		GameObject border = UIBaseManager.PushNewBorder("btmGiveAway", cvsParent.transform, BorderShowMode.scaleUp, null);
+		border.GetComponent<GiveGiftBorder>().equipId = equipId;
+		border.GetComponent<GiveGiftBorder>().SetContent();
 		GameEventManager.OverEvent(GameEventType.firstLevup);
 	}
 }

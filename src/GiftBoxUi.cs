@@ -177,7 +177,7 @@ public class GiftBoxUi : MonoBehaviour {
 				}
 				else if (glData.awtype[i] == AwardType.strength)
 				{
-					GameDataManager.ChangeDiamond(glData.award[i]);
+					GameDataManager.ChangeStrenth(glData.award[i]);
 
 				}
 				consumableImage = topUiManager.GetConsumablesImage(glData.awtype[i]);

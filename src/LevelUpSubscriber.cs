@@ -9,12 +9,12 @@ public class LevelUpSubscriber : GameEventSubscriber {
 	}
 	
 	/// <summary>
-	/// Shows the equipment popup for the current player level, then ends the levup event.
+	/// Shows the equipment popup for the level the event was noticed at, then ends the levup event.
 	/// </summary>
 	public override void DealWithEventWhenCheck ()
 	{
 		
-		LevPushData levelPushData = EquipDataManager.GetEquipLevPushData(GameDataManager.lev);
+		LevPushData levelPushData = EquipDataManager.GetEquipLevPushData(System.Convert.ToInt32(GameEventManager.GetEventCondData(GameEventType.levup)));
 		EquipData equipData = EquipDataManager.GetEquipData(levelPushData.equipId);
 		GameObject bottomForm = UIBaseManager.PushNewBorder("btmGiveAway",cvsParent.transform,BorderShowMode.scaleUp);
 		// equipId is assigned before SetContent, which reads it to fill the image and name.

@@ -111,6 +111,8 @@ public class MissionItemManager : MonoBehaviour
         {
             SpriteFrameManager.BatchStop();
             isDeleting = true;
+            // Read before RecharSuccess removes this row's mission from the pool.
+            string umengID = MissionDataManager.GetCurMissionData(index).umengID;
             missionUIManager.RecharSuccess(index);
             // The grid is reordered and disabled before the fade starts so the fading row does not
             // move with the layout.
@@ -120,7 +122,7 @@ public class MissionItemManager : MonoBehaviour
             missionUIManager.CheckRefreshMission();
             missionUIManager.CheckHasLevupEvent();
 
-            UmengTrack.Track(UmengTrack.TRACK_ID.Missions, 0, "complete", MissionDataManager.GetCurMissionData(index).umengID, 0, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Missions, 0, "complete", umengID, 0, 0);
         }
     }
 

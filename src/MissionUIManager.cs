@@ -331,6 +331,7 @@ public class MissionUIManager : MonoBehaviour
         GameDataManager.ChangeGold(awardGold);
         GameDataManager.ChangeExp(Mathf.FloorToInt(GameConfig.expMission * EquipDataManager.GetPropAdd(PropType.skill)));
         GameEventManager.CheckHasEvent(GameEventType.levup,GetComponent<LevelUpSubscriber>());
+        GameEventManager.CheckHasEvent(GameEventType.firstLevup, GetComponent<FirstLevupSubscriber>());
         txtGold.text = GameDataManager.gold.ToString();
 	    txtExp.text = GameDataManager.exp.ToString();
         UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,awardGold,0);
@@ -584,5 +585,6 @@ public class MissionUIManager : MonoBehaviour
     public void CheckHasLevupEvent()
     {
         GameEventManager.CheckHasEvent(GameEventType.levup, GetComponent<LevelUpSubscriber>());
+        GameEventManager.CheckHasEvent(GameEventType.firstLevup, GetComponent<FirstLevupSubscriber>());
     }
 }

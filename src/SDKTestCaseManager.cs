@@ -177,9 +177,8 @@ public class SDKTestCaseManager{
 
     public static void TestLoadGGPOneNoneSuccess()
     {
-        // Sends an empty string to the leaderboard callback instead of the single-player callback.
         string rank_lb_json =string.Empty;
-        GameSDKManager.s_instance.OnMessageLoadGGPLB(rank_lb_json);
+        GameSDKManager.s_instance.OnMessageLoadGGPOnePlayer(rank_lb_json);
     }
 
     //-------------adv------------

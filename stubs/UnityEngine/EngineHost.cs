@@ -33,8 +33,6 @@ namespace UnityEngine
         public static readonly List<string> AudioPlays = new List<string>();
         public static string ActiveSceneName { get; internal set; } = "";
         public static bool InFrame => s_InFrame;
-        // Called every frame right after all MonoBehaviour.Update calls (used by the tween stand-in).
-        public static event Action FrameUpdate;
 
         // ---------- frame loop ----------
         public static void RunFrame(float dt)
@@ -64,7 +62,6 @@ namespace UnityEngine
                 }
                 Time.deltaTime = scaled;
                 CallAll("Update");
-                if (FrameUpdate != null) try { FrameUpdate(); } catch (Exception e) { Report(e); }
                 RunInvokes();
                 ResumeCoroutines(0);
                 CallAll("LateUpdate");
@@ -636,6 +633,8 @@ namespace UnityEngine
             {
                 if (op.progress < 0.9f) op.progress = 0.9f;
                 if (!op.allowSceneActivation) continue;
+                // As in Unity, activation takes a frame after it is allowed.
+                if (!op.m_ActivationSeen) { op.m_ActivationSeen = true; continue; }
                 s_SceneOps.Remove(op);
                 ActivateScene(op.m_SceneName, op.m_Mode);
                 try { op.Complete(); } catch (Exception e) { Report(e); }

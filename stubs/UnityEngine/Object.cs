@@ -281,6 +281,7 @@ namespace UnityEngine
         public event Action<AsyncOperation> completed;
         internal string m_SceneName;
         internal SceneManagement.LoadSceneMode m_Mode;
+        internal bool m_ActivationSeen;
         internal void Complete() { progress = 1f; isDone = true; completed?.Invoke(this); }
     }
 }
