@@ -216,7 +216,8 @@ public class AIPlayer
             {
                 index = Random.Range(indexRstOrder, diffValue2 + 1);
             }
-            lastNine=Random.Range(0, index + 1);
+            // At most diffValue2 nines, so the non-scoring arrows keep their minimum loss of 2 each.
+            lastNine=Random.Range(0, Mathf.Min(index, diffValue2) + 1);
             lastTen=index-lastNine;
         }
 

@@ -201,9 +201,9 @@ using DG.Tweening;
 		{
 			for(int i=0;i<senceInitor.shooters.Count;i++)
 			{
-				if(IsSelf(i))
+				if(!senceInitor.GetShooterManager(i).isSelf)
 				{
-					return senceInitor.GetShooterManager(0);
+					return senceInitor.GetShooterManager(i);
 				}
 			}
 			return null;
@@ -340,8 +340,8 @@ using DG.Tweening;
 			if(ClassicDataManager.gameResult==GameResult.win)
 			{
 				EquipData gear=EquipDataManager.GetCurEquipData(EquipType.gear);
-				// Gold is the level fee raised by the bounds bonus and floored. Example: fee 100
-				// and bonus 0.2 give 120.
+				// Gold is the fee back plus the fee raised by the bounds bonus (GetPropAdd gives
+				// 1+bonus), floored. Example: fee 100 and bonus 0.2 give 220.
 				int earnGold=Mathf.FloorToInt(ClassicDataManager.GetCurClassicData().fee*(1+EquipDataManager.GetPropAdd(PropType.bounds)));
 				GameDataManager.ChangeGold(earnGold);
 				GameDataManager.SetStaticData(GameStasticsType.classicWin,GameDataManager.classicWinCount+1);

@@ -465,8 +465,8 @@ public class RushControl : GameControl {
         {
             RushDataManager.gameResult = GameResult.win;
             EquipData equipData = EquipDataManager.GetCurEquipData(EquipType.gear);
-            // Win gold is the level fee times one plus the bonus. For example, a fee of 100 with a
-            // 0.2 bonus gives 120.
+            // Win gold is the fee back plus the fee raised by the bonus (GetPropAdd gives 1+bonus).
+            // For example, a fee of 100 with a 0.2 bonus gives 220.
             int addGlod = Mathf.FloorToInt(RushDataManager.GetCurRushData().fee * (1 + EquipDataManager.GetPropAdd(PropType.bounds)));
             GameDataManager.ChangeGold(addGlod);
             GameDataManager.ChangeExp(expAdd);
@@ -677,9 +677,8 @@ public class RushControl : GameControl {
             // self is 1-based. 2 - self picks the other shooter's 0-based index; for example, self
             // 1 gives index 1.
             ShooterManager shooter = senceInitor.GetShooterManager(2 - RushDataManager.GetCurRushData().self);
-            // The check uses the player's shooterManager. While that arrow is not new, the AI
-            // retries every 0.1 s.
-            if (!shooterManager.isArrowNew)
+            // While the AI's arrow is not new, it retries every 0.1 s.
+            if (!shooter.isArrowNew)
             {
                 StartCoroutine(AiShoot(0.1f));
             }

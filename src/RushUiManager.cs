@@ -225,7 +225,7 @@ public class RushUiManager : GameUiBaseManager {
 	}
 			
 	public virtual void RecordScore(bool isSelf){
-		int ourId = ClassicDataManager.GetCurClassicData ().self;
+		int ourId = RushDataManager.GetCurRushData ().self;
 		Image playerUi;
 		if (isSelf) {
 			if (ourId == 1) {

@@ -26,10 +26,12 @@ public static class Host
 		while (UIBaseManager.GetTopUiName() != string.Empty)
 			UIBaseManager.RemoveCurUI();
 		UIBaseManager.isTopBan = UIBaseManager.isBottomBan = false;
-		// a new process has no event pending and starts in the default mode
+		// a new process has no event pending, no table loaded and starts in the default mode
 		foreach (GameEventType type in Enum.GetValues(typeof(GameEventType)))
 			GameEventManager.OverEvent(type);
 		GameDataManager.gameMode = GameMode.train;
+		ClassicDataManager.isClassicDataLoaded = false;
+		RushDataManager.isRushDataLoaded = false;
 		GameDataManager.isGameInit = false;
 		GameDataManager.isReloadOver = true;
 		GameDataManager.isGameDataPrepare = false;

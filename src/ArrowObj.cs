@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Component of every arrow: who shot it, its direction at release, and a short wobble when it
+/// strikes the target frame.
+/// </summary>
+public class ArrowObj : MonoBehaviour
+{
+    public int shooterIdx;
+    public Vector3 shootForward;
+    public float shakeTime = 0.4f;
+    public float shakeAngle = 6f;
+    private float shakeLeft;
+    private Quaternion restRotation;
+
+    public void SetShooter(int shooterIdx)
+    {
+        this.shooterIdx = shooterIdx;
+    }
+
+    public void RecordEulerAngle(Vector3 forward)
+    {
+        shootForward = forward;
+    }
+
+    public void BeginShake()
+    {
+        restRotation = transform.localRotation;
+        shakeLeft = shakeTime;
+    }
+
+    void Update()
+    {
+        if (shakeLeft <= 0)
+        {
+            return;
+        }
+        shakeLeft -= Time.deltaTime;
+        if (shakeLeft <= 0)
+        {
+            transform.localRotation = restRotation;
+            return;
+        }
+        // A damped swing around the rest pose: 25 swings per second fading out over shakeTime.
+        float k = shakeLeft / shakeTime;
+        float angle = Mathf.Sin((shakeTime - shakeLeft) * 25f * 2f * Mathf.PI) * shakeAngle * k;
+        transform.localRotation = restRotation * Quaternion.Euler(angle, angle * 0.5f, 0);
+    }
+}
