@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Component of every arrow: who shot it, its direction at release, and a short wobble when it
-/// strikes the target frame.
+/// Component of every arrow: who shot it, and a short wobble when it strikes the target frame.
 /// </summary>
 public class ArrowObj : MonoBehaviour
 {
     public int shooterIdx;
-    public Vector3 shootForward;
     public float shakeTime = 0.4f;
     public float shakeAngle = 6f;
     private float shakeLeft;
@@ -18,9 +16,9 @@ public class ArrowObj : MonoBehaviour
         this.shooterIdx = shooterIdx;
     }
 
+    // Nothing reads the release direction.
     public void RecordEulerAngle(Vector3 forward)
     {
-        shootForward = forward;
     }
 
     public void BeginShake()

@@ -14,7 +14,6 @@ public static class GameDataManager
 	public static bool isReloadOver = true;
 	public static bool isGameDataPrepare = false;
 	public static int isPassCourse = 0;
-	public static bool isClassicGuidFinish = false;
 
 	// Screen size relative to GameConfig.designResolution
 	public static Vector2 screenScale = Vector2.one;
@@ -68,7 +67,6 @@ public static class GameDataManager
 		lev = CalLevByExp(exp);
 
 		isPassCourse = PlayerPrefs.GetInt("isPassCourse", 0);
-		isClassicGuidFinish = PlayerPrefs.GetInt("isClassicGuidFinish", 0) == 1;
 		unlockTrainLev = PlayerPrefs.GetInt("unlockTrainLev", 1);
 		isNewTraining = PlayerPrefs.GetInt("isNewTraining", 0) == 1;
 
@@ -247,7 +245,6 @@ public static class GameDataManager
 
 	public static void FinishClassicGuid()
 	{
-		isClassicGuidFinish = true;
 		SaveInt("isClassicGuidFinish", 1);
 	}
 

@@ -8,22 +8,12 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
-    }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast, FastBeyond360 }
+    public enum Ease { Linear, InQuad, OutQuad, InExpo, InBack, OutBack, InOutBack }
 
     public static class DOTween
     {
-        public static bool defaultAutoKill = true;
-        public static Ease defaultEaseType = Ease.OutQuad;
-        public static LoopType defaultLoopType = LoopType.Restart;
-
         static readonly List<Tween> activeTweens = new List<Tween>();
         static DOTweenComponent runner;
 
@@ -45,29 +35,16 @@ namespace DG.Tweening
                 (a, b, t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t)));
         }
 
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return Register(new TweenerCore<Color>(getter, setter, endValue, duration,
-                (a, b, t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t)));
-        }
-
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
             int count = 0;
             foreach (var t in activeTweens.ToArray())
             {
-                if (targetOrId == null || !t.active || (!Equals(t.target, targetOrId) && !Equals(t.id, targetOrId))) continue;
-                t.DoKill(complete);
+                if (targetOrId == null || !t.active || !Equals(t.target, targetOrId)) continue;
+                t.DoKill();
                 count++;
             }
             return count;
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            var all = activeTweens.ToArray();
-            foreach (var t in all) t.DoKill(complete);
-            return all.Length;
         }
 
         internal static T Register<T>(T t) where T : Tween
@@ -100,7 +77,7 @@ namespace DG.Tweening
                 if (!t.active || t.sequenceParent != null) continue;
                 if (t.TargetDestroyed())
                 {
-                    t.DoKill(false);
+                    t.DoKill();
                     continue;
                 }
                 if (t.isPlaying) t.Tick(t.isIndependentUpdate ? unscaledDeltaTime : deltaTime);

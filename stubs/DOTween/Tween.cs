@@ -8,14 +8,13 @@ namespace DG.Tweening
     public abstract class Tween
     {
         public object target;
-        public object id;
-        public TweenCallback onStart, onUpdate, onComplete, onKill;
+        public TweenCallback onUpdate, onComplete;
 
         internal float delay, elapsedDelay, duration, position;
         internal int loops = 1;
-        internal LoopType loopType = DOTween.defaultLoopType;
-        internal Ease easeType = DOTween.defaultEaseType;
-        internal bool autoKill = DOTween.defaultAutoKill;
+        internal LoopType loopType = LoopType.Restart;
+        internal Ease easeType = Ease.OutQuad;
+        internal bool autoKill = true;
         internal bool isIndependentUpdate, startupDone, isComplete;
         internal bool active = true, isPlaying = true;
         internal Sequence sequenceParent;
@@ -60,7 +59,7 @@ namespace DG.Tweening
             Goto(Math.Min(position + dt, FullDuration));
             if (isComplete && active)
             {
-                if (autoKill) DoKill(false);
+                if (autoKill) DoKill();
                 else isPlaying = false;
             }
         }
@@ -76,7 +75,6 @@ namespace DG.Tweening
             {
                 startupDone = true;
                 Startup();
-                if (onStart != null) onStart();
             }
             float from = position;
             position = to;
@@ -90,13 +88,10 @@ namespace DG.Tweening
             }
         }
 
-        internal void DoKill(bool complete)
+        internal void DoKill()
         {
             if (!active) return;
-            if (complete && loops >= 0 && !isComplete && !TargetDestroyed()) Goto(FullDuration);
-            active = false;
             DOTween.Unregister(this);
-            if (onKill != null) onKill();
             Drop();
         }
 
@@ -143,7 +138,6 @@ namespace DG.Tweening
         {
             int k = LoopAt(to);
             float f = EaseManager.Evaluate(easeType, LocalAt(to, k), duration);
-            if (loopType == LoopType.Incremental) f += k;
             setter(lerp(startValue, endValue, f));
         }
     }
@@ -154,8 +148,6 @@ namespace DG.Tweening
         {
             public float start;
             public Tween tween;
-            public TweenCallback callback;
-            public bool fired;
         }
 
         readonly List<Item> items = new List<Item>();
@@ -163,16 +155,6 @@ namespace DG.Tweening
 
         internal Sequence()
         {
-            easeType = Ease.Linear;
-        }
-
-        void AddItem(Item it)
-        {
-            int i = items.Count;
-            while (i > 0 && items[i - 1].start > it.start) i--;
-            items.Insert(i, it);
-            float end = it.tween != null ? it.start + it.tween.FullDuration : it.start;
-            if (end > duration) duration = end;
         }
 
         internal void Insert(float at, Tween t)
@@ -185,77 +167,33 @@ namespace DG.Tweening
             t.delay = t.elapsedDelay = 0f;
             t.autoKill = false;
             if (t.loops < 0) t.loops = 1;
-            AddItem(new Item { start = at, tween = t });
+            var it = new Item { start = at, tween = t };
+            int i = items.Count;
+            while (i > 0 && items[i - 1].start > it.start) i--;
+            items.Insert(i, it);
+            float end = it.start + t.FullDuration;
+            if (end > duration) duration = end;
         }
 
-        internal void InsertCallback(float at, TweenCallback callback)
-        {
-            AddItem(new Item { start = at, callback = callback });
-        }
-
-        internal void Prepend(float interval)
-        {
-            foreach (var it in items) it.start += interval;
-            duration += interval;
-            lastInsertTime += interval;
-        }
-
-        float SeqLocal(float p, int k)
-        {
-            float l = LocalAt(p, k);
-            if (easeType == Ease.Linear || duration <= 0f) return l;
-            return Mathf.Clamp(EaseManager.Evaluate(easeType, l, duration) * duration, 0f, duration);
-        }
-
-        float LoopEdge(int k, bool loopStart)
-        {
-            bool backwards = loopType == LoopType.Yoyo && (k & 1) == 1;
-            return loopStart == backwards ? duration : 0f;
-        }
-
+        // Sequences only play forwards; each new loop starts again from the rewound children.
         internal override void Render(float from, float to)
         {
             int kf = LoopAt(from), kt = LoopAt(to);
-            if (to < from && kf != kt)
+            for (int k = kf; k <= kt; k++)
             {
-                Rewind();
-                from = 0f;
-                kf = 0;
-            }
-            if (to >= from)
-            {
-                for (int k = kf; k <= kt; k++)
-                {
-                    if (k != kf && loopType != LoopType.Yoyo) Rewind();
-                    RenderSpan(k == kf ? SeqLocal(from, k) : LoopEdge(k, true), k == kt ? SeqLocal(to, k) : LoopEdge(k, false));
-                }
-            }
-            else
-            {
-                RenderSpan(SeqLocal(from, kf), SeqLocal(to, kt));
+                if (k != kf) Rewind();
+                RenderSpan(k == kf ? LocalAt(from, k) : 0f, k == kt ? LocalAt(to, k) : duration);
             }
         }
 
-        // Moves the children whose span the playhead crossed from local time a to b (in child order, reversed when going back).
+        // Moves the children whose span the playhead crossed from local time a to b, in child order.
         void RenderSpan(float a, float b)
         {
-            bool forward = b >= a;
-            float lo = Math.Min(a, b), hi = Math.Max(a, b);
             for (int n = 0; n < items.Count; n++)
             {
-                var it = items[forward ? n : items.Count - 1 - n];
-                if (it.callback != null)
-                {
-                    if (forward && !it.fired && it.start >= lo && it.start <= hi)
-                    {
-                        it.fired = true;
-                        it.callback();
-                    }
-                    else if (!forward && it.start > b) it.fired = false;
-                    continue;
-                }
+                var it = items[n];
                 float full = it.tween.FullDuration;
-                if (it.start > hi || it.start + full < lo) continue;
+                if (it.start > b || it.start + full < a) continue;
                 it.tween.Goto(Mathf.Clamp(b - it.start, 0f, full));
             }
         }
@@ -266,8 +204,7 @@ namespace DG.Tweening
             for (int n = items.Count - 1; n >= 0; n--)
             {
                 var it = items[n];
-                it.fired = false;
-                if (it.tween == null || !it.tween.startupDone) continue;
+                if (!it.tween.startupDone) continue;
                 it.tween.Goto(0f);
                 it.tween.isComplete = false;
             }
@@ -275,10 +212,7 @@ namespace DG.Tweening
 
         internal override void KillChildren()
         {
-            foreach (var it in items)
-            {
-                if (it.tween != null) it.tween.Drop();
-            }
+            foreach (var it in items) it.tween.Drop();
         }
     }
 }

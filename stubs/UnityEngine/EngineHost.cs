@@ -5,14 +5,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     // Host-only: not part of Unity. Tests and the program's entry point drive the engine through it.
     public static partial class EngineHost
     {
-        internal sealed class Invocation { public MonoBehaviour owner; public string method; public double due; public float rate; }
+        internal sealed class Invocation { public MonoBehaviour owner; public string method; public double due; }
 
         internal static readonly List<GameObject> s_Roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
@@ -22,17 +21,14 @@ namespace UnityEngine
         internal static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         internal static readonly List<AsyncOperation> s_SceneOps = new List<AsyncOperation>();
         static string s_PendingScene;
-        static bool s_InFrame, s_InEndOfFrame;
+        static bool s_InFrame;
         static double s_FixedAcc;
 
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static Exception LastException;
         public static bool ThrowOnException;
-        public static bool QuitRequested;
-        public static readonly List<string> OpenedUrls = new List<string>();
         public static readonly List<string> AudioPlays = new List<string>();
         public static string ActiveSceneName { get; internal set; } = "";
-        public static bool InFrame => s_InFrame;
 
         // ---------- frame loop ----------
         public static void RunFrame(float dt)
@@ -44,8 +40,6 @@ namespace UnityEngine
             {
                 Time.frameCount++;
                 Time.unscaledDeltaTime = dt;
-                Time.unscaledTime += dt;
-                Time.realtimeSinceStartup += dt;
                 float scaled = dt * Time.timeScale;
                 Time.deltaTime = scaled;
                 Time.time += scaled;
@@ -58,19 +52,16 @@ namespace UnityEngine
                     s_FixedAcc -= Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
                     CallAll("FixedUpdate");
-                    ResumeCoroutines(2);
                 }
                 Time.deltaTime = scaled;
                 CallAll("Update");
                 RunInvokes();
-                ResumeCoroutines(0);
+                ResumeCoroutines();
                 CallAll("LateUpdate");
-                s_InEndOfFrame = true;
-                ResumeCoroutines(1);
-                if (s_PendingScene != null) { var n = s_PendingScene; s_PendingScene = null; ActivateScene(n, LoadSceneMode.Single); }
+                if (s_PendingScene != null) { var n = s_PendingScene; s_PendingScene = null; ActivateScene(n); }
                 ProcessDestroys();
             }
-            finally { s_InFrame = false; s_InEndOfFrame = false; }
+            finally { s_InFrame = false; }
             if (ThrowOnException && Exceptions.Count > before) ExceptionDispatchInfo.Capture(Exceptions[before]).Throw();
         }
         public static void RunFrames(int n, float dt) { for (int i = 0; i < n; i++) RunFrame(dt); }
@@ -94,9 +85,8 @@ namespace UnityEngine
             s_FixedAcc = 0;
             Screen.ResetState();
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            Application.targetFrameRate = -1;
             ActiveSceneName = "";
-            Exceptions.Clear(); LastException = null; QuitRequested = false; OpenedUrls.Clear(); AudioPlays.Clear();
+            Exceptions.Clear(); LastException = null; AudioPlays.Clear();
         }
 
         // ---------- host setters ----------
@@ -111,8 +101,8 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool down) => Input.SetButton(button, down);
         public static void SetMousePosition(Vector3 position) => Input.mousePosition = position;
         public static void SetKey(KeyCode key, bool down) => Input.SetKey(key, down);
+        // Touches stay as set until the host sets them again.
         public static void SetTouches(params Touch[] touches) => Input.s_Touches = touches ?? new Touch[0];
-        public static void SetAxis(string axis, float value) => Input.s_Axes[axis] = value;
         public static void SetInternetReachability(NetworkReachability r) => Application.internetReachability = r;
 
         // ---------- errors ----------
@@ -166,11 +156,10 @@ namespace UnityEngine
             if (value == null && pt.IsValueType) value = Activator.CreateInstance(pt);
             return Call(target, m, new[] { value });
         }
-        internal static void SendMessage(GameObject go, string method, object value, SendMessageOptions options, bool broadcast)
+        internal static void SendMessage(GameObject go, string method, object value, SendMessageOptions options)
         {
             int received = 0;
-            var targets = broadcast ? go.GetComponentsInChildren<MonoBehaviour>(true) : go.GetComponents<MonoBehaviour>();
-            foreach (var mb in targets)
+            foreach (var mb in go.GetComponents<MonoBehaviour>())
             {
                 if (mb.m_Destroyed) continue;
                 var m = FindMessageMethod(mb.GetType(), method, value);
@@ -248,7 +237,7 @@ namespace UnityEngine
                 foreach (var mb in Behaviours(g))
                 {
                     Disable(mb);
-                    StopCoroutines(mb, c => true);
+                    StopCoroutines(mb);
                 }
         }
         internal static void SetActive(GameObject go, bool value)
@@ -286,7 +275,7 @@ namespace UnityEngine
             foreach (var g in Subtree(go, false))
             {
                 g.m_IsAsset = true;
-                foreach (var mb in Behaviours(g)) { s_Behaviours.Remove(mb); StopCoroutines(mb, c => true); s_Invokes.RemoveAll(i => (object)i.owner == mb); }
+                foreach (var mb in Behaviours(g)) { s_Behaviours.Remove(mb); StopCoroutines(mb); s_Invokes.RemoveAll(i => (object)i.owner == mb); }
             }
         }
 
@@ -299,7 +288,7 @@ namespace UnityEngine
                 {
                     if (mb.m_Started || !mb.m_EnableCalled || mb.m_Destroyed) continue;
                     mb.m_Started = true; any = true;
-                    if (CallLifecycle(mb, "Start") is IEnumerator e && !mb.m_Destroyed && mb.gameObject.activeInHierarchy) StartCoroutine(mb, e, null);
+                    if (CallLifecycle(mb, "Start") is IEnumerator e && !mb.m_Destroyed && mb.gameObject.activeInHierarchy) StartCoroutine(mb, e);
                 }
                 if (!any) break;
             }
@@ -369,12 +358,12 @@ namespace UnityEngine
         static void Forget(MonoBehaviour mb)
         {
             s_Behaviours.RemoveAll(x => ReferenceEquals(x, mb));
-            StopCoroutines(mb, c => true);
+            StopCoroutines(mb);
             s_Invokes.RemoveAll(i => (object)i.owner == mb);
         }
 
         // ---------- instantiate ----------
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object original)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -390,34 +379,19 @@ namespace UnityEngine
                 if (!(c is Transform)) RemapFields(c, c.GetType(), map, 0);
             go.name = srcGo.name + "(Clone)";
             var t = go.transform; var st = srcGo.transform;
-            if (pos.HasValue) { t.m_LocalPosition = pos.Value; t.m_LocalRotation = rot.Value; }
-            else if (parent == null || worldStays) { t.m_LocalPosition = st.position; t.m_LocalRotation = st.rotation; t.m_LocalScale = st.lossyScale; }
-            if (parent != null && !parent.m_Destroyed)
-            {
-                t.m_Parent = parent; parent.m_Children.Add(t);
-                if (pos.HasValue || worldStays)
-                {
-                    var wp = t.m_LocalPosition; var wr = t.m_LocalRotation; t.m_LocalPosition = Vector3.zero; t.m_LocalRotation = Quaternion.identity;
-                    t.position = wp; t.rotation = wr;
-                    var ps = parent.lossyScale;
-                    if (!pos.HasValue && ps.x != 0 && ps.y != 0 && ps.z != 0) t.m_LocalScale = new Vector3(t.m_LocalScale.x / ps.x, t.m_LocalScale.y / ps.y, t.m_LocalScale.z / ps.z);
-                }
-                if (parent.gameObject.m_IsAsset) { MakeAsset(go); return Result(original, go, map); }
-            }
-            else s_Roots.Add(go);
+            t.m_LocalPosition = st.position; t.m_LocalRotation = st.rotation; t.m_LocalScale = st.lossyScale;
+            s_Roots.Add(go);
             foreach (var g in Subtree(go, false)) s_Behaviours.AddRange(Behaviours(g));
             if (go.activeInHierarchy) Activate(go);
-            return Result(original, go, map);
+            return original is GameObject ? go : (Object)map[original];
         }
-        static Object Result(Object original, GameObject go, Dictionary<object, object> map) => original is GameObject ? go : (Object)map[original];
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, m_ActiveSelf = src.m_ActiveSelf };
+            var g = new GameObject(src.name, false) { tag = src.tag, m_ActiveSelf = src.m_ActiveSelf };
             map[src] = g;
-            var t = (RectTransform)g.transform; var st = src.transform;
+            var t = g.transform; var st = src.transform;
             t.m_LocalPosition = st.m_LocalPosition; t.m_LocalRotation = st.m_LocalRotation; t.m_LocalScale = st.m_LocalScale;
-            if (st is RectTransform rt) t.CopyLayout(rt);
             map[st] = t;
             foreach (var comp in src.m_Components.Skip(1))
             {
@@ -538,7 +512,7 @@ namespace UnityEngine
         }
 
         // ---------- coroutines ----------
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (owner.m_Destroyed || owner.gameObject.m_IsAsset || !owner.gameObject.activeInHierarchy)
@@ -546,15 +520,15 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
+            var co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Advance(co);
             return co;
         }
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var c in s_Coroutines.ToArray()) if (c.m_Owner == (object)owner && match(c)) Finish(c);
+            foreach (var c in s_Coroutines.ToArray()) if (c.m_Owner == (object)owner) Finish(c);
         }
         static void Finish(Coroutine co) { co.m_Done = true; co.m_Stack.Clear(); s_Coroutines.Remove(co); }
 
@@ -573,12 +547,11 @@ namespace UnityEngine
                 co.m_Wait = y;
                 co.m_ReadyFrame = Time.frameCount + 1;
                 if (y is WaitForSeconds w) co.m_Until = Time.time + w.m_Seconds;
-                else if (y is WaitForEndOfFrame && s_InFrame && !s_InEndOfFrame) co.m_ReadyFrame = Time.frameCount;
                 return;
             }
         }
-        // phase 0: after Update, 1: end of frame, 2: after a FixedUpdate step
-        static void ResumeCoroutines(int phase)
+        // after Update
+        static void ResumeCoroutines()
         {
             foreach (var co in s_Coroutines.ToArray())
             {
@@ -586,9 +559,7 @@ namespace UnityEngine
                 if (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy) { Finish(co); continue; }
                 var y = co.m_Wait;
                 bool ready;
-                if (y is WaitForFixedUpdate) ready = phase == 2;
-                else if (y is WaitForEndOfFrame) ready = phase == 1 && Time.frameCount >= co.m_ReadyFrame;
-                else if (phase != 0 || Time.frameCount < co.m_ReadyFrame) ready = false;
+                if (Time.frameCount < co.m_ReadyFrame) ready = false;
                 else if (y is WaitForSeconds) ready = Time.time >= co.m_Until - 1e-5;
                 else if (y is AsyncOperation op) ready = op.isDone;
                 else if (y is Coroutine other) ready = other.m_Done;
@@ -598,18 +569,18 @@ namespace UnityEngine
         }
 
         // ---------- invoke ----------
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
             if (owner.m_Destroyed) return;
-            s_Invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + Math.Max(0, time), rate = rate });
+            s_Invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + Math.Max(0, time) });
         }
         static void RunInvokes()
         {
             foreach (var inv in s_Invokes.ToArray())
             {
                 if (!s_Invokes.Contains(inv) || Time.time < inv.due - 1e-5) continue;
-                if (inv.rate > 0) inv.due += inv.rate; else s_Invokes.Remove(inv);
-                if (inv.owner.m_Destroyed) { s_Invokes.Remove(inv); continue; }
+                s_Invokes.Remove(inv);
+                if (inv.owner.m_Destroyed) continue;
                 var m = FindMessageMethod(inv.owner.GetType(), inv.method, null);
                 if (m == null || m.GetParameters().Length != 0) { Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
                 Call(inv.owner, m, null);
@@ -617,36 +588,32 @@ namespace UnityEngine
         }
 
         // ---------- scenes ----------
-        internal static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
+        internal static AsyncOperation LoadSceneAsync(string name)
         {
-            var op = new AsyncOperation { m_SceneName = name, m_Mode = mode };
+            var op = new AsyncOperation { m_SceneName = name };
             s_SceneOps.Add(op);
             return op;
         }
-        internal static void LoadScene(string name, LoadSceneMode mode)
+        internal static void LoadScene(string name)
         {
-            if (s_InFrame) s_PendingScene = name; else ActivateScene(name, mode);
+            if (s_InFrame) s_PendingScene = name; else ActivateScene(name);
         }
         static void StepSceneOps()
         {
             foreach (var op in s_SceneOps.ToArray())
             {
-                if (op.progress < 0.9f) op.progress = 0.9f;
                 if (!op.allowSceneActivation) continue;
                 // As in Unity, activation takes a frame after it is allowed.
                 if (!op.m_ActivationSeen) { op.m_ActivationSeen = true; continue; }
                 s_SceneOps.Remove(op);
-                ActivateScene(op.m_SceneName, op.m_Mode);
-                try { op.Complete(); } catch (Exception e) { Report(e); }
+                ActivateScene(op.m_SceneName);
+                op.isDone = true;
             }
         }
-        static void ActivateScene(string name, LoadSceneMode mode)
+        static void ActivateScene(string name)
         {
-            if (mode == LoadSceneMode.Single)
-                foreach (var g in s_Roots.ToArray()) if (!g.m_DontDestroy) DestroyNow(g);
+            foreach (var g in s_Roots.ToArray()) if (!g.m_DontDestroy) DestroyNow(g);
             ActiveSceneName = name;
-            Time.s_LevelLoadTime = Time.time;
-            try { SceneManager.RaiseSceneLoaded(new Scene(name), mode); } catch (Exception e) { Report(e); }
         }
     }
 }
