@@ -181,7 +181,7 @@ public static class UIBaseManager
 
 	//------------ screen enable / disable
 	/// <summary>
-	/// Registers the shown screen's mask, shown behind its borders (null: no mask).
+	/// Registers the shown screen's mask, shown behind the borders instantiated over it (null: no mask).
 	/// </summary>
 	public static void UiInit(Image palMask)
 	{
@@ -277,7 +277,8 @@ public static class UIBaseManager
 		borderInfos.Add(info);
 		borderObjs.Add(border);
 
-		if (curMask != null)
+		// Screens mask their own named borders; an instantiated one gets the screen's registered mask.
+		if (curMask != null && isRemoveWhenExit)
 		{
 			curMask.gameObject.SetActive(true);
 		}
