@@ -21,9 +21,10 @@ public class ArrowObj : MonoBehaviour
     {
     }
 
+    // The rest pose is kept in world space: TargetFrameCollider reparents the arrow right after this call.
     public void BeginShake()
     {
-        restRotation = transform.localRotation;
+        restRotation = transform.rotation;
         shakeLeft = shakeTime;
     }
 
@@ -36,12 +37,12 @@ public class ArrowObj : MonoBehaviour
         shakeLeft -= Time.deltaTime;
         if (shakeLeft <= 0)
         {
-            transform.localRotation = restRotation;
+            transform.rotation = restRotation;
             return;
         }
         // A damped swing around the rest pose: 25 swings per second fading out over shakeTime.
         float k = shakeLeft / shakeTime;
         float angle = Mathf.Sin((shakeTime - shakeLeft) * 25f * 2f * Mathf.PI) * shakeAngle * k;
-        transform.localRotation = restRotation * Quaternion.Euler(angle, angle * 0.5f, 0);
+        transform.rotation = restRotation * Quaternion.Euler(angle, angle * 0.5f, 0);
     }
 }

@@ -40,7 +40,7 @@ public class BridleManager : MonoBehaviour
 
     public void ResetClassicBridleDist(int index)
     {
-        SetDistance(ClassicDataManager.GetCurClassicData().roundDatas[ClassicDataManager.gameRound - 1].distBridle);
+        SetDistance(ClassicDataManager.GetCurRoundClassicData().distBridle);
     }
 
     public void ResetRushBridleDist()

@@ -6,10 +6,9 @@ using UnityEngine;
 /// </summary>
 public static class ChallengeDataManager
 {
-	/// <summary>
-	/// Most arrows each round allows; their sum is the most arrows a challenge can have.
-	/// </summary>
-	static int[] roundArrowCounts = new int[] { 10, 10, 10, 10, 10, 10 };
+	const int roundCount = 6;
+	// Most arrows a round allows.
+	const int roundMaxArrows = 10;
 
 	public static int curIndex;
 	public static int curRings;
@@ -25,18 +24,14 @@ public static class ChallengeDataManager
 		curRings = 0;
 		surplusArrowCount = GameConfig.challengeArrowCount;
 		rank = GameConfig.defaultRank;
-		fullArrowCounts = 0;
-		for (int i = 0; i < roundArrowCounts.Length; i++)
-		{
-			fullArrowCounts += roundArrowCounts[i];
-		}
+		fullArrowCounts = roundCount * roundMaxArrows;
 		fullRings = fullArrowCounts * 10;
 		bestRings = PlayerPrefs.GetInt("challengeBestRings", 0);
 	}
 
 	public static int GetRoundDataCount()
 	{
-		return roundArrowCounts.Length;
+		return roundCount;
 	}
 
 	/// <summary>

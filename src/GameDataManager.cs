@@ -198,13 +198,8 @@ public static class GameDataManager
 	static int CalLevByExp(int totalExp)
 	{
 		int level = 1;
-		int need = GetLevNeedExp(2);
-		while (totalExp >= need)
-		{
-			totalExp -= need;
+		while (totalExp >= GetLevStartExp(level + 1))
 			level++;
-			need = GetLevNeedExp(level + 1);
-		}
 		return level;
 	}
 
@@ -302,10 +297,6 @@ public static class GameDataManager
 			return (classicWinGold + timeWinGold).ToString();
 		case GameStasticsType.gamesWin:
 			return (classicWinCount + rushWinCount).ToString();
-		case GameStasticsType.classicWin:
-			return classicWinCount.ToString();
-		case GameStasticsType.rushsWin:
-			return rushWinCount.ToString();
 		case GameStasticsType.winSteak:
 			return maxWinSteak.ToString();
 		case GameStasticsType.winPercent:
@@ -313,22 +304,13 @@ public static class GameDataManager
 			if (plays == 0)
 				return "0%";
 			return Mathf.RoundToInt((classicWinCount + rushWinCount) * 100f / plays) + "%";
-		case GameStasticsType.classicRecord:
-			return classicPlayCount.ToString();
-		case GameStasticsType.rushRecord:
-			return rushPlayCount.ToString();
-		case GameStasticsType.rushBestScore:
-			return bestRushScore.ToString();
 		case GameStasticsType.trainRecord:
 			return (unlockTrainLev - 1) + "/" + totalTrainLevel;
 		case GameStasticsType.missionRecord:
 			int missionCount = MissionDataManager.GetMissionCount();
 			return (missionCount - MissionDataManager.GetUncompleteMissionCount()) + "/" + missionCount;
-		case GameStasticsType.classicWinGold:
-			return classicWinGold.ToString();
-		case GameStasticsType.timeWinGold:
-			return timeWinGold.ToString();
 		default:
+			// the counters as SetStaticData saved them
 			return GetStastic(type).ToString();
 		}
 	}

@@ -14,8 +14,8 @@ public static class GameEventManager
 	}
 
 	/// <summary>
-	/// If the event is pending, the subscriber handles it now (reading its data) and true is
-	/// returned; the event is then over, so it is handled once.
+	/// If the event is pending, the subscriber handles it now (reading its data, then ending it
+	/// with OverEvent) and true is returned.
 	/// </summary>
 	public static bool CheckHasEvent(GameEventType type, GameEventSubscriber subscriber)
 	{
@@ -24,7 +24,6 @@ public static class GameEventManager
 			return false;
 		}
 		subscriber.DealWithEventWhenCheck();
-		OverEvent(type);
 		return true;
 	}
 

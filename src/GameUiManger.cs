@@ -155,7 +155,12 @@ public class GameUiManger : GameUiBaseManager
 
     public void BowOutRangePrompt()
     {
-        StartCoroutine(ShowForAWhile(Child(gameObject, "txtBowOutRange"), 0, 2f));
+        GameObject obj = Child(gameObject, "txtBowOutRange");
+        if (obj != null)
+        {
+            obj.SetActive(true);
+            StartCoroutine(UIBaseManager.HideObjDelay(2f, obj));
+        }
     }
 
     public void RefreshScoreUi()
@@ -207,19 +212,8 @@ public class GameUiManger : GameUiBaseManager
     {
         yield return new WaitForSeconds(delay);
         obj.GetComponent<Text>().text = "Complete: " + GameLevTargetManager.GetTargetDescForMission(GameLevTargetManager.GetTargetConf(index));
-        yield return ShowForAWhile(obj, 0, 1.5f);
-    }
-
-    IEnumerator ShowForAWhile(GameObject obj, float delay, float time)
-    {
-        if (obj == null)
-        {
-            yield break;
-        }
-        yield return new WaitForSeconds(delay);
         obj.SetActive(true);
-        yield return new WaitForSeconds(time);
-        obj.SetActive(false);
+        yield return UIBaseManager.HideObjDelay(1.5f, obj);
     }
 
     public void InitPauseBorder()

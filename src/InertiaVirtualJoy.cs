@@ -12,9 +12,17 @@ public class InertiaVirtualJoy : MonoBehaviour
     private Vector2 moveSpeed;
     private bool wasDown;
     private Vector2 lastPos;
+    private int lastFrame = -1;
 
+    // Called every frame while aiming; a new aim starts still, without the last one's drag or coast.
     public void UpdateInput()
     {
+        if (lastFrame != Time.frameCount - 1)
+        {
+            wasDown = false;
+            moveSpeed = Vector2.zero;
+        }
+        lastFrame = Time.frameCount;
         Vector2 pos;
         bool isDown = GameInputManager.GetPointer(out pos);
         if (isDown && wasDown && Time.deltaTime > 0)

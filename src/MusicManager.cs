@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Music and sound effects, played through AudioSources on a "MusicManager" object that survives scene
@@ -17,7 +16,6 @@ public static class MusicManager
 	static GameObject audioObj;
 	static AudioSource musicSource;
 	static AudioSource soundSource;
-	static List<AudioSource> channelSources = new List<AudioSource>();
 
 	public static void InitSoundInfo()
 	{
@@ -62,7 +60,6 @@ public static class MusicManager
 		musicSource = audioObj.AddComponent<AudioSource>();
 		musicSource.loop = true;
 		soundSource = audioObj.AddComponent<AudioSource>();
-		channelSources.Clear();
 	}
 
 	public static void PlayMusic(int index)
@@ -109,8 +106,8 @@ public static class MusicManager
 	}
 
 	/// <summary>
-	/// Each event has its clip at "sound/" + the event's name. Channel -1 mixes the clip over the
-	/// sounds playing; a channel from 0 up has its own source, where a new clip replaces the old one.
+	/// Each event has its clip at "sound/" + the event's name, mixed over the sounds playing (every
+	/// caller passes channel -1).
 	/// </summary>
 	public static void PlaySoundWithEvent(SoundEvent e, int channel = -1)
 	{
@@ -119,18 +116,7 @@ public static class MusicManager
 			return;
 		}
 		CheckAudioObj();
-		AudioClip clip = Resources.Load("sound/" + e.ToString(), typeof(AudioClip)) as AudioClip;
-		if (channel < 0)
-		{
-			soundSource.PlayOneShot(clip);
-			return;
-		}
-		while (channelSources.Count <= channel)
-		{
-			channelSources.Add(audioObj.AddComponent<AudioSource>());
-		}
-		channelSources[channel].clip = clip;
-		channelSources[channel].Play();
+		soundSource.PlayOneShot(Resources.Load("sound/" + e.ToString(), typeof(AudioClip)) as AudioClip);
 	}
 
 	public static IEnumerator PlaySoundWithEvent(float delay, SoundEvent e, int channel)

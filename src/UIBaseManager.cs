@@ -23,7 +23,6 @@ public static class UIBaseManager
 
 	static List<string> uiStack = new List<string>();
 	static UiCvsManager cvsManager;
-	static string shownCvs;
 	static bool needStartCallBack;
 
 	static List<BorderInfo> borderInfos = new List<BorderInfo>();
@@ -43,7 +42,6 @@ public static class UIBaseManager
 		{
 			uiStack.Add(mainMenuCvs);
 		}
-		shownCvs = GetTopUiName();
 		borderInfos.Clear();
 		borderObjs.Clear();
 	}
@@ -105,28 +103,13 @@ public static class UIBaseManager
 		ShowTopCvs();
 	}
 
+	// UiCvsManager hides the shown canvas; an unknown name leaves it shown.
 	static void ShowTopCvs()
 	{
-		if (cvsManager == null)
+		if (cvsManager != null)
 		{
-			return;
+			cvsManager.GotoUi(GetTopUiName());
 		}
-		string top = GetTopUiName();
-		// As UiCvsManager.GotoUi: an unknown name leaves the shown canvas as it is.
-		if (cvsManager.transform.Find(top) == null)
-		{
-			return;
-		}
-		if (!string.IsNullOrEmpty(shownCvs) && shownCvs != top)
-		{
-			Transform shown = cvsManager.transform.Find(shownCvs);
-			if (shown != null)
-			{
-				shown.gameObject.SetActive(false);
-			}
-		}
-		shownCvs = top;
-		cvsManager.GotoUi(top);
 	}
 
 	/// <summary>

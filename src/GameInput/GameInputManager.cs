@@ -23,7 +23,7 @@ namespace GameInput
 			{
 				return 0;
 			}
-			if (activeJoy != null && activeJoy.isActiveAndEnabled)
+			if (activeJoy != null)
 			{
 				Vector2 joy = activeJoy.GetAxis();
 				return isX ? joy.x : joy.y;

@@ -120,7 +120,6 @@ namespace UnityEngine
             get => m_Enabled;
             set { if (m_Enabled == value) return; m_Enabled = value; EngineHost.OnEnabledChanged(this); }
         }
-        public bool isActiveAndEnabled => m_Enabled && !m_Destroyed && m_GameObject != null && m_GameObject.activeInHierarchy;
     }
 
     public partial class MonoBehaviour : Behaviour

@@ -21,7 +21,7 @@ namespace UnityEngine
         }
     }
 
-    // Keys and mouse are set by the host (EngineHost.SetKey/SetMouseButton); there are no touches; Down/Up hold for one frame.
+    // Keys, mouse and touches are set by the host (EngineHost.SetKey/SetMouseButton/SetTouches); Down/Up hold for one frame.
     public static partial class Input
     {
         static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_PendDown = new HashSet<KeyCode>(), s_PendUp = new HashSet<KeyCode>();
