@@ -218,12 +218,14 @@ public static class UIBaseManager
 		{
 			SetLocalY(border.transform, info.initPosY);
 			MusicManager.PlaySoundWithEvent(SoundEvent.borderFlyOut);
+			border.SetActive(false);
 		}
 		else
 		{
-			border.transform.localScale = Vector3.one;
+			// Scales away and stays active, so what its scripts started on leaving (the double reward's award
+			// flights and top-bar refresh) goes on.
+			border.transform.DOScale(0f, 0.3f).SetEase(Ease.InBack);
 		}
-		border.SetActive(false);
 	}
 
 	public static void PopRemoveBorder()

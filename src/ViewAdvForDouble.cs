@@ -139,7 +139,7 @@ public class ViewAdvForDouble : MonoBehaviour {
 		yield return new WaitForSeconds(delay);
 		Vector3 initPos = transform.position;
 		var btmAward = UIBaseManager.AwardPromWorldMoveUp (transform.parent,75,Type,award,initPos);
-		UIBaseManager.DestroyObjDelay (1.5f,btmAward.gameObject);
+		StartCoroutine(UIBaseManager.DestroyObjDelay (1.5f,btmAward.gameObject));
 	}
 
 	/// <summary>

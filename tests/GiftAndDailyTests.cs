@@ -180,6 +180,12 @@ public class GiftAndDailyTests
 		Assert.Equal(15, GameDataManager.diamond);
 		Assert.Null(s.TopBorder);
 		Assert.False(UIBaseManager.isTopBan || UIBaseManager.isBottomBan);
+		// the bar shows the new balance as the icons land, and the rising "+N" counts go after their time
+		Assert.Equal("1300", Host.TextOf(s.top.gameObject, "btnGold/txtGold"));
+		Transform canvas = s.doubler.transform.parent;
+		Assert.NotNull(canvas.Find("btmAward"));
+		Host.Run(1.5f);
+		Assert.Null(canvas.Find("btmAward"));
 	}
 
 	[Fact]
