@@ -98,12 +98,14 @@ public static class GameDataManager
 	}
 
 	/// <summary>
-	/// Wipes every saved value, so the following Init and loads start as a new player.
+	/// Wipes every saved value, so the following Init and loads start as a new player; the next scene
+	/// waits until they are prepared again.
 	/// </summary>
 	public static void ResetGameData()
 	{
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
+		isGameDataPrepare = false;
 	}
 
 	/// <summary>

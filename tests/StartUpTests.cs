@@ -9,7 +9,12 @@ public class StartUpTests
 {
 	static List<string> RunLoading(bool passedCourse)
 	{
-		GameObject root = Host.MakeLoadingScene(passedCourse);
+		return RunLoading(Host.MakeLoadingScene(passedCourse));
+	}
+
+	// The loading scene run until it lets the next scene in; the loading text shown on the way.
+	static List<string> RunLoading(GameObject root)
+	{
 		Text txtLoding = root.transform.Find("txtLoding").GetComponent<Text>();
 		var shown = new List<string>();
 		Host.RunUntil(() =>
@@ -51,5 +56,32 @@ public class StartUpTests
 
 		Assert.Equal(UIBaseManager.menuSceneName, SceneManager.GetActiveScene().name);
 		Assert.Equal("cvsMainMenu", UIBaseManager.GetTopUiName());
+	}
+
+	// Chain 7 (test builds): the main menu's reload wipes the save and loads every table again before the next scene
+	// comes; the game played after it keeps what it won through the next trip through the loading scene.
+	[Fact]
+	public void ReloadLoadsEverythingAgainBeforeTheNextSceneAndKeepsWhatIsWonAfterIt()
+	{
+		Host.Start();
+		var m = new MenuScene();
+		GameDataManager.ChangeGold(500);
+		MissionDataManager.FinishOneMission(0);
+
+		m.menu.ClickBtnReload();
+		List<string> shown = RunLoading(Host.MakeLoadingObject());
+		Assert.Equal("100%", shown[^1]);
+		Assert.True(GameDataManager.isReloadOver && GameDataManager.isGameDataPrepare);
+		Assert.Equal(LoadProductsStatus.loadFailed, RechargeDataManager.loadPriductsStatus);
+		Assert.Equal(1000, GameDataManager.gold);
+		Assert.False(MissionDataManager.GetBitmapMission(0));
+		// a new player again: the tutorial comes next
+		Assert.Equal((SceneOperator.GetGameSceneName(), GameMode.course), (SceneManager.GetActiveScene().name, GameDataManager.gameMode));
+
+		GameDataManager.ChangeGold(200);
+		SceneOperator.GotoScene("loading");
+		RunLoading(Host.MakeLoadingObject());
+		Assert.Equal(SceneOperator.GetGameSceneName(), SceneManager.GetActiveScene().name);
+		Assert.Equal(1200, GameDataManager.gold);
 	}
 }

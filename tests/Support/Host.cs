@@ -45,6 +45,12 @@ public static class Host
 		if (passedCourse)
 			PlayerPrefs.SetInt("isPassCourse", 1);
 		SceneManager.LoadScene(SceneOperator.loadingSceneName);
+		return MakeLoadingObject();
+	}
+
+	// The loading scene's LoadingManager object, as the engine loads it with the scene.
+	public static GameObject MakeLoadingObject()
+	{
 		GameObject root = Make("LoadingManager");
 		root.SetActive(false);
 		Build(root, "txtLoding:Text", "imgLoding2", "imgLoding3", "imgLoding4");
