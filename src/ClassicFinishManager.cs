@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-// Looks up: children "txtResult", "txtAward", "btmPlayer1"/"btmPlayer2" each with "txtName" and "txtScore"; canvas "cvsClassicMatch".
+// Looks up: children "txtResult", "txtAward", "btmPlayer1"/"btmPlayer2" each with "txtName" and "txtScore"; canvas "cvsClassicMatch";
+// the LevelUpSubscriber and FirstLevupSubscriber on this canvas.
 /// <summary>
 /// Finish canvas of a match against the AI: result, both scores, the gold won, then the back
 /// button and, if the fee can be paid again, play again. RushFinishManager reuses it.
@@ -56,6 +57,8 @@ public class ClassicFinishManager : MonoBehaviour {
 		if (result == GameResult.win)
 			award = Mathf.FloorToInt(GetFee() * (1 + EquipDataManager.GetPropAdd(PropType.bounds)));
 		transform.Find("txtAward").GetComponent<Text>().text = award.ToString();
+		GameEventManager.CheckHasEvent(GameEventType.levup, GetComponent<LevelUpSubscriber>());
+		GameEventManager.CheckHasEvent(GameEventType.firstLevup, GetComponent<FirstLevupSubscriber>());
 		StartCoroutine(ShowPlayAgainDelay(1.5f));
 	}
 

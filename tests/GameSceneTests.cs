@@ -72,10 +72,26 @@ public class GameSceneTests
 		Assert.Equal(3, GameDataManager.GetTrainStar(1));
 		Assert.Equal(strength + 1, GameDataManager.strenth);
 
+		// the menu opens on the finish screen: what the level paid, and the first level-up's gift over it
 		RunToMenu();
-		Assert.Equal("cvsTrainFinish", UIBaseManager.GetTopUiName());
-		UIBaseManager.RemoveCurUI();
-		Assert.Equal("cvsTrainSelect", UIBaseManager.GetTopUiName());
+		var m = new MenuScene();
+		GameObject finish = m.Cvs("cvsTrainFinish");
+		Assert.True(m.Shown("cvsTrainFinish"));
+		Assert.Equal(("PASSED", Award(100, 1f).ToString()), (Host.TextOf(finish, "txtResult"), Host.TextOf(finish, "txtAward")));
+		Assert.Equal(2, GameDataManager.lev);
+		Assert.Equal("btmGiveAway", UIBaseManager.GetCurBorderInfo().name);
+		Assert.NotNull(finish.transform.Find("btmGiveAway"));
+		Assert.Equal(2, EquipDataManager.GetCurEquipId(EquipType.bow));
+
+		// the back key closes the gift, then leaves for the select screen, which opens the next level's border
+		MenuScene.Back();
+		Assert.True(m.Shown("cvsTrainFinish"));
+		Assert.Equal(0, UIBaseManager.GetBorderCount());
+		MenuScene.Back();
+		Assert.True(m.Shown("cvsTrainSelect"));
+		Host.Run(1.3f);
+		Assert.Equal("palEnterLevel", UIBaseManager.GetCurBorderInfo().name);
+		Assert.Equal("STAGE 2", Host.TextOf(m.train.palEnterLevel, "txtLev"));
 	}
 
 	[Fact]

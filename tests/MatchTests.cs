@@ -142,14 +142,20 @@ public class MatchTests
 	static GameObject OpenFinish<T>(string finish, string select, string match) where T : ClassicFinishManager
 	{
 		Host.RunUntil(() => SceneManager.GetActiveScene().name == UIBaseManager.menuSceneName, 5);
+		GameObject shelf = new GameObject("shelf");
+		shelf.SetActive(false);
+		GameObject gift = Host.Build(Host.Make("btmGiveAway:GiveGiftBorder", shelf.transform), "btnTry:Button", "txtEquipName:Text", "btmEquip/imgEquip:Image");
+		Host.Wire(gift.GetComponent<GiveGiftBorder>(), gift);
+		EngineHost.SetPrefab("prefeb/UI/btmGiveAway", gift);
 		GameObject root = Host.Make("UiCvsManager");
 		root.SetActive(false);
-		foreach (string name in new[] { "cvsMainMenu", select, match, finish })
+		foreach (string name in new[] { "cvsMainMenu", select, match, finish, "cvsEquipShop" })
 			Host.Make(name + ":Canvas", root.transform).SetActive(false);
 		GameObject cvs = Host.Build(root.transform.Find(finish).gameObject, "txtResult:Text", "txtAward:Text", "btnBack:Button",
 			"btnPlayAgain:Button", "palMask:Image", "btmPlayer1/txtName:Text", "btmPlayer1/txtScore:Text", "btmPlayer2/txtName:Text",
 			"btmPlayer2/txtScore:Text");
-		Host.Add<T>(cvs);
+		Host.Add<T>(cvs).palMask.gameObject.SetActive(false);
+		cvs.AddComponent<LevelUpSubscriber>().cvsParent = cvs.AddComponent<FirstLevupSubscriber>().cvsParent = cvs.GetComponent<Canvas>();
 		root.AddComponent<UiCvsManager>();
 		root.SetActive(true);
 		Host.Run(0.1f);
@@ -204,10 +210,16 @@ public class MatchTests
 		Assert.False(Active(finish, "btnBack"));
 		Host.Run(1.6f);
 		Assert.True(Active(finish, "btnPlayAgain"));
-		finish.GetComponent<ClassicFinishManager>().ClickBtnBack();
+
+		// the exp raised the level: the first level-up's gift is over the finish screen; its shop is left for the select screen
+		Assert.Equal(2, GameDataManager.lev);
+		Assert.Equal("btmGiveAway", UIBaseManager.GetCurBorderInfo().name);
+		finish.transform.Find("btmGiveAway").GetComponent<GiveGiftBorder>().ClickBtnGotoShop();
 		Host.Run(0.1f);
-		Assert.Equal("cvsClassicSelect", UIBaseManager.GetTopUiName());
+		Assert.Equal("cvsEquipShop", UIBaseManager.GetTopUiName());
 		Assert.False(finish.activeSelf);
+		UIBaseManager.BackAndHideCvs(false);
+		Assert.Equal("cvsClassicSelect", UIBaseManager.GetTopUiName());
 	}
 
 	[Fact]
@@ -403,5 +415,8 @@ public class MatchTests
 		Host.Run(1.6f);
 		Assert.False(Active(finish, "btnPlayAgain"));
 		Assert.True(Active(finish, "btnBack"));
+		finish.GetComponent<RushFinishManager>().ClickBtnBack();
+		Assert.Equal("cvsRushSelect", UIBaseManager.GetTopUiName());
+		Assert.False(finish.activeSelf);
 	}
 }

@@ -57,6 +57,9 @@ class MenuScene
 		train.levBtnManager.tranlevUiManager = train;
 		train.levBtnManager.levBtnModel = Prefab("levBtn", "btnLev:Button", "txtLev:Text", "imgLock", "imgStar1", "imgStar2", "imgStar3");
 		Hide(train.palEnterLevel, Find(cvsTrain, "tx_dz_hs"));
+		GameObject cvsTrainFinish = Canvas("cvsTrainFinish", "txtResult:Text", "txtAward:Text", "palMask:Image");
+		Host.Add<TrainFinishManager>(cvsTrainFinish).palMask.gameObject.SetActive(false);
+		cvsTrainFinish.AddComponent<LevelUpSubscriber>().cvsParent = cvsTrainFinish.AddComponent<FirstLevupSubscriber>().cvsParent = cvsTrainFinish.GetComponent<Canvas>();
 
 		GameObject ctrl = Host.Make("MissionUiController", Canvas("cvsMissionSelect").transform);
 		Host.Build(ctrl, "contentMissions:GridLayoutGroup", "txtAllMissionFinished", "txtGold:Text", "txtExp:Text", "txtTicket:Text",
