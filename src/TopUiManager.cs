@@ -248,10 +248,15 @@ public class TopUiManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This build has no download service: the image keeps its picture.
+	/// Downloads the player's picture into img, keeping it as GameSDKManager's head texture.
 	/// </summary>
 	public void downloadPicture(string url, Image img)
 	{
+		StartCoroutine(UIBaseManager.DownloadTextureProc(url, tex =>
+		{
+			GameSDKManager.s_instance.headTexture = tex;
+			UIBaseManager.RefreshHeadImage(img, TextrueIndex.selfHead);
+		}));
 	}
 
 	public void ClickBtnHead()

@@ -520,14 +520,9 @@ public static class UIBaseManager
 
 	static Image AwardPromMove(Image btmAward, float distance, AwardType type, int award)
 	{
-		Transform imgTrans = btmAward.transform.Find("imgAward");
-		// The stand-in made for a missing prefab has no children.
-		if (imgTrans != null)
-		{
-			Image imgAward = imgTrans.GetComponent<Image>();
-			SetAwardTypeSprite(type, ref imgAward);
-			btmAward.transform.Find("txtAward").GetComponent<Text>().text = "+" + award;
-		}
+		Image imgAward = btmAward.transform.Find("imgAward").GetComponent<Image>();
+		SetAwardTypeSprite(type, ref imgAward);
+		btmAward.transform.Find("txtAward").GetComponent<Text>().text = "+" + award;
 		btmAward.transform.DOLocalMoveY(btmAward.transform.localPosition.y + distance, 0.5f).SetEase(Ease.OutQuad);
 		return btmAward;
 	}
@@ -539,15 +534,10 @@ public static class UIBaseManager
 		Object.Destroy(img.gameObject, 3f);
 	}
 
-	// A floating prefab under parent; when the prefab is missing an empty stand-in is returned so callers go on.
+	// A floating prefab under parent.
 	static T CreatePrompt<T>(string prefabName, Transform parent) where T : Component
 	{
 		GameObject obj = ResourceManager.CreateUiObj(prefabName);
-		if (obj == null)
-		{
-			obj = new GameObject(prefabName);
-			obj.AddComponent<T>();
-		}
 		obj.transform.SetParent(parent, false);
 		obj.SetActive(true);
 		return obj.GetComponent<T>();
@@ -607,10 +597,36 @@ public static class UIBaseManager
 	}
 
 	/// <summary>
-	/// This build has no download service: no texture arrives and the head keeps its default picture.
+	/// Downloads the picture at url, on the caller, into the head texture GameSDKManager keeps for index.
 	/// </summary>
 	public static void DownloadTexture(string url, TextrueIndex index, MonoBehaviour caller)
 	{
+		caller.StartCoroutine(DownloadTextureProc(url, tex =>
+		{
+			if (index == TextrueIndex.selfHead)
+			{
+				GameSDKManager.s_instance.headTexture = tex;
+			}
+			else
+			{
+				GameSDKManager.s_instance.OpponentTexture = tex;
+			}
+		}));
+	}
+
+	// onLoaded gets the downloaded texture; after an error nothing changes.
+	public static IEnumerator DownloadTextureProc(string url, System.Action<Texture2D> onLoaded)
+	{
+		WWW www = new WWW(url);
+		yield return www;
+		if (string.IsNullOrEmpty(www.error))
+		{
+			onLoaded(www.texture);
+		}
+		else
+		{
+			Debug.Log("UIBaseManager: no picture from " + url + ": " + www.error);
+		}
 	}
 
 	public static IEnumerator RefreshCurrcencyDelay(TopUiManager top, float delay, AwardType type)

@@ -37,7 +37,7 @@ public class GameSceneTests
 	static string PointsShown()
 	{
 		Host.Run(0.1f);
-		return GameObject.Find("cvsGame").transform.Find("txtPoints").GetComponent<Text>().text;
+		return GameObject.Find("cvsGame").transform.Find("txtPoints(Clone)").GetComponent<Text>().text;
 	}
 
 	static int Award(int reward, float starScale) => Mathf.FloorToInt(reward * starScale * EquipDataManager.GetPropAdd(PropType.bounds));

@@ -183,9 +183,9 @@ public class GiftAndDailyTests
 		// the bar shows the new balance as the icons land, and the rising "+N" counts go after their time
 		Assert.Equal("1300", Host.TextOf(s.top.gameObject, "btnGold/txtGold"));
 		Transform canvas = s.doubler.transform.parent;
-		Assert.NotNull(canvas.Find("btmAward"));
+		Assert.NotNull(canvas.Find("btmAward(Clone)"));
 		Host.Run(1.5f);
-		Assert.Null(canvas.Find("btmAward"));
+		Assert.Null(canvas.Find("btmAward(Clone)"));
 	}
 
 	[Fact]

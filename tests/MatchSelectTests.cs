@@ -1,3 +1,6 @@
+using System;
+using System.Buffers.Binary;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -264,5 +267,54 @@ public class MatchSelectTests
 		Assert.True(match.activeSelf);
 		RunLoadingToGame();
 		Assert.Equal(900, GameDataManager.gold);
+	}
+
+	// A picture file of that size (a PNG's signature and header chunk); its file:// address.
+	static string Png(int width, int height)
+	{
+		byte[] png = { 0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 0, 0, 0, 0, 0, 8, 6, 0, 0, 0, 0, 0, 0, 0 };
+		BinaryPrimitives.WriteInt32BigEndian(png.AsSpan(16), width);
+		BinaryPrimitives.WriteInt32BigEndian(png.AsSpan(20), height);
+		string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+		File.WriteAllBytes(path, png);
+		return new Uri(path).AbsoluteUri;
+	}
+
+	// A leaderboard entry as the sign-in service answers it, with the player's picture address.
+	static string Entry(string headUri) => "{\"data\":{\"headUri\":\"" + headUri + "\",\"score\":11,\"user\":{\"id\":\"g1\",\"name\":\"Robin\"},\"rank\":3}}";
+
+	Image OpponentHead() => match.transform.Find("imgBtmPlayer" + (3 - ClassicDataManager.GetCurClassicData().self) + "/btmHead/imgHead").GetComponent<Image>();
+
+	[Fact]
+	public void HeadPicturesFromTheSignInServiceShowOnStatisticsAndTheMatchingScreen()
+	{
+		// signed in on the statistics screen: the player's picture is downloaded into the head, kept for the other screens
+		Host.Start();
+		GameServices.signedInSelfJson = Entry(Png(48, 32));
+		var m = new MenuScene();
+		m.top.ClickBtnHead();
+		GameObject info = MenuScene.Find(m.Cvs("cvsStastics"), "imgBtmBaseInfo");
+		m.Cvs("cvsStastics").GetComponent<GameStasticsUi>().ClickBtnGGPLogOn();
+		Host.Run(0.2f);
+		Assert.Equal("Robin", Host.TextOf(info, "txtGoogleName"));
+		Rect rect = info.transform.Find("imgHead").GetComponent<Image>().sprite.rect;
+		Assert.Equal((48f, 32f), (rect.width, rect.height));
+		Assert.Equal(48, GameSDKManager.s_instance.headTexture.width);
+
+		// the opponent found by the search shows its picture when the search ends
+		OpenSelect(false);
+		GameServices.opponentJson = Entry(Png(20, 10));
+		ClickTier(1);
+		Host.RunUntil(() => UIBaseManager.GetTopUiName() == "cvsClassicSelect", 5.5f);
+		Assert.Equal("Robin", PlayerText(3 - ClassicDataManager.GetCurClassicData().self, "btmHead/txtName"));
+		Assert.Equal((20f, 10f), (OpponentHead().sprite.rect.width, OpponentHead().sprite.rect.height));
+
+		// an address on the network (none here): no picture comes and the head keeps its own
+		OpenSelect(false);
+		GameServices.opponentJson = Entry("http://avatars.example/gp/avatar1.png");
+		ClickTier(1);
+		Host.RunUntil(() => UIBaseManager.GetTopUiName() == "cvsClassicSelect", 5.5f);
+		Assert.Null(GameSDKManager.s_instance.OpponentTexture);
+		Assert.Null(OpponentHead().sprite);
 	}
 }

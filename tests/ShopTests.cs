@@ -65,6 +65,9 @@ public class ShopScene
 		Prefab("prefeb/UI/palCompleteSuccess", "Text:Text");
 		Prefab("prefeb/UI/palBuyGiftSuccess", "Text:Text");
 		Prefab("prefeb/UI/btmGiveAway:GiveGiftBorder", "btnTry:Button", "txtEquipName:Text", "btmEquip/imgEquip:Image");
+		Prefab("prefeb/UI/btmAward:Image", "imgAward:Image", "txtAward:Text");
+		Prefab("prefeb/UI/imgFlagProm:Image");
+		Prefab("prefeb/UI/txtBuyFail:Text");
 		Prefab("prefeb/UI/giftItem:GiftBoxItem,Image", "txtDesc:Text", "btmaward1/txtData:Text", "btmaward1" + award, "btmaward2/txtData:Text", "btmaward2" + award);
 		Prefab("prefeb/UI/dailyItem:DailyItem", "dailyItemShow:Image", "dailyItemShow/txtDesc:Text", "dailyItemShow/btmReceived:Image", "dailyItemShow/btnReceive:Button", "dailyItemShow/imgComplete:Image",
 			"dailyItemShow/btmCompleted:Image", "dailyItemShow/percent/sldPercent:Slider", "dailyItemShow/percent/txtPercent:Text",
@@ -285,7 +288,7 @@ public class ShopTests
 		shop.ClickBtnAdv();
 		Host.Run(0.2f);
 		Assert.False(offer.activeSelf);
-		Assert.NotNull(shop.transform.Find("imgFlagProm"));
+		Assert.NotNull(shop.transform.Find("imgFlagProm(Clone)"));
 		Assert.Equal(1, EquipDataManager.GetCurEquipId(EquipType.bow));
 		Assert.Equal(EquipRecomStatus.noUse, EquipDataManager.GetRecommandStatus(EquipType.bow));
 
@@ -325,7 +328,7 @@ public class ShopTests
 		item.ClickBuy();
 		Host.Run(0.5f);
 		Assert.Equal(before, balance());
-		Assert.NotNull(ui.transform.Find("txtBuyFail"));
+		Assert.NotNull(ui.transform.Find("txtBuyFail(Clone)"));
 
 		GameServices.billingPays = true;
 		item.ClickBuy();
@@ -333,7 +336,7 @@ public class ShopTests
 		Host.Run(2f);
 		Assert.Equal(before + pack, balance());
 		Assert.Equal((before + pack).ToString(), Host.TextOf(s.top.gameObject, topText));
-		Assert.Null(ui.transform.Find("txtBuyFail"));
+		Assert.Null(ui.transform.Find("txtBuyFail(Clone)"));
 	}
 
 	[Fact]

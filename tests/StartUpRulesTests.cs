@@ -146,6 +146,9 @@ public class StartUpRulesTests
 		int hunterBow = 2;
 		Assert.NotEqual(hunterBow, EquipDataManager.GetCurEquipId(EquipType.bow));
 
+		GameObject flag = new GameObject("imgFlagProm", typeof(UnityEngine.UI.Image));	// the prompt prefab of a failed video
+		flag.SetActive(false);
+		EngineHost.SetPrefab("prefeb/UI/imgFlagProm", flag);
 		GiveGiftBorder first = MakeGiftBorder(hunterBow);
 		Assert.True(first.btnTry.interactable);
 		first.ClickTryEquip();

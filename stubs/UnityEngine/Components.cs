@@ -88,7 +88,8 @@ namespace UnityEngine
     public partial class Sprite : Object
     {
         Sprite() { }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite();
+        public Rect rect { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { rect = rect };
     }
 
     public partial class AudioClip : Object { }

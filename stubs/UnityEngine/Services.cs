@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Time, Input, Screen, Application, PlayerPrefs, Debug, Resources, TextAsset and scenes.
+// Stand-in for the Unity engine: Time, Input, Screen, Application, PlayerPrefs, Debug, Resources, TextAsset, WWW and scenes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -135,6 +135,32 @@ namespace UnityEngine
             result.name = path.Substring(path.LastIndexOf('/') + 1);
             return s_Cache[(path, type)] = result;
         }
+    }
+
+    // This machine has no network: an http(s) address answers with an error. A file:// address is read from disk at
+    // once, its picture's size taken from the PNG header (no image is decoded).
+    public partial class WWW
+    {
+        public string error { get; }
+        public Texture2D texture { get; }
+
+        public WWW(string url)
+        {
+            try
+            {
+                var uri = new Uri(url);
+                if (!uri.IsFile) { error = "Cannot resolve destination host"; return; }
+                byte[] png = File.ReadAllBytes(uri.LocalPath);
+                if (png.Length < 24 || png[1] != 'P' || png[2] != 'N' || png[3] != 'G') { error = "not a PNG picture"; return; }
+                texture = new Texture2D { width = BigEndian(png, 16), height = BigEndian(png, 20) };
+            }
+            catch (Exception e)	// a bad address or an unreadable file
+            {
+                error = e.Message;
+            }
+        }
+
+        static int BigEndian(byte[] b, int i) => b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3];
     }
 }
 

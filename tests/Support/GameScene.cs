@@ -39,7 +39,7 @@ public static class GameScene
 		return Open(setup);
 	}
 
-	// Equipment models of the EquipData table and every target prefab.
+	// Equipment models of the EquipData table, every target prefab and the score pop-up.
 	public static void MakeAssets()
 	{
 		foreach (int id in EquipDataManager.GetEquipsByGrpType(EquipType.bow))
@@ -57,6 +57,9 @@ public static class GameScene
 			arrow.AddComponent<ArrowObj>();
 			EngineHost.SetPrefab("prefeb/game/equip/" + arrow.name, arrow);
 		}
+		GameObject points = Prefab("txtPoints");	// the score pop-up
+		points.AddComponent<UnityEngine.UI.Text>();
+		EngineHost.SetPrefab("prefeb/UI/txtPoints", points);
 		foreach (string name in new[] { "StandBridle", "LineMoveBridle", "OlympicBridle", "CircularMoveBridle", "VerticalLineMoveBridle" })
 			MakeTarget(name, typeof(TargetMovement));
 		foreach (string name in new[] { "DiamondMoveTarget", "SArcMoveTarget", "HeartMoveTarget", "PeachMoveTarget" })
