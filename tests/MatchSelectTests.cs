@@ -114,11 +114,7 @@ public class MatchSelectTests
 	static void RunLoadingToGame()
 	{
 		Host.RunUntil(() => Scene == SceneOperator.loadingSceneName, 2);
-		GameObject loading = Host.Make("LoadingManager");
-		loading.SetActive(false);
-		Host.Build(loading, "txtLoding:Text", "imgLoding2", "imgLoding3", "imgLoding4");
-		Host.Add<LoadingManager>(loading);
-		loading.SetActive(true);
+		Host.MakeLoadingObject();
 		Host.RunUntil(() => Scene == SceneOperator.GetGameSceneName(), 10);
 	}
 
