@@ -544,6 +544,10 @@ public class AIPlayer
             curArrowRing = 10;
             aiChallengeData.isCurArrowPerf = true;
         }
+        else
+        {
+            aiChallengeData.isCurArrowPerf = false;
+        }
         aiChallengeData.curArrowRing = curArrowRing;
         aiChallengeData.totalRings += curArrowRing;
         aiChallengeData.surplusArrowCount += addArrowCount;

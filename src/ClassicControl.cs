@@ -1021,7 +1021,7 @@ using DG.Tweening;
 
 		public override bool IsSelf(int playerIndex)
 		{
-			return shooterManager.isSelf;
+			return senceInitor.GetShooterManager(playerIndex).isSelf;
 		}
 
 		public override void SelfHitBridlePorc(int score,int realScore,float distWithCenter=0f,float precisionScore=0f)

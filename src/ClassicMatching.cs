@@ -82,6 +82,7 @@ public class ClassicMatching : MonoBehaviour
 	{
 		isCanBack = true;
 		isMatch = false;
+		btnBack.gameObject.SetActive(true);
 
 		GameSDKManager.s_instance.isFindOpponent = false;
 		self = GetSelf();

@@ -23,8 +23,8 @@ public class GameObjShake : MonoBehaviour
 
 	void OnEnable()
 	{
-		// The rest position is captured again on each enable and on each BeginShake. Starting a
-		// shake while one is running takes the displaced position as the new rest.
+		// The rest position is captured again on each enable and on each BeginShake that starts
+		// from rest; a shake started while one is running keeps the first rest.
 		originalPos = camTransform.localPosition;
 	}
 	/// <summary>
@@ -33,17 +33,17 @@ public class GameObjShake : MonoBehaviour
 	/// <param name="duration">持续时间</param>
 	public void BeginShake(float duration)
 	{
+		if (shake <= 0)
+			originalPos = camTransform.localPosition;
 		shake = duration;
-		originalPos = camTransform.localPosition;
 	}
 
 	void Update()
 	{
 		if (shake > 0)
 		{
-			// Each axis offset falls in -1 to -1+shakeAmount. With 0.7 that is -1 to -0.3, scaled
-			// by frame.
-			Vector3 e = new Vector3(-1 + Random.value * shakeAmount, -1 + Random.value * shakeAmount, 0)*frame;
+			// Each axis offset falls in -shakeAmount to shakeAmount around the rest, scaled by frame.
+			Vector3 e = new Vector3((Random.value * 2 - 1) * shakeAmount, (Random.value * 2 - 1) * shakeAmount, 0)*frame;
 			camTransform.localPosition = originalPos + e;
 
 			// decreaseFactor 2 makes a 1-second shake last half a second.

@@ -684,7 +684,6 @@ public class RushControl : GameControl {
             }
             else
             {
-                MusicManager.PlaySoundWithEvent(SoundEvent.arrowShot, -1);
                 otherArrow = shooter.arrow;
                 otherHitPos = CalOtherHitPosA();
                 // The arrow is pushed straight toward the chosen hit point with a fixed impulse,

@@ -195,7 +195,7 @@ public class RushDataManager {
 			normProb = 9;
 		}
 		int rando = Random.Range (0, 100);
-		if (rando <= normProb) {
+		if (rando < normProb) {
 			return true;
 		} else {
 			return false;

@@ -355,7 +355,7 @@ public class ShooterManager : MonoBehaviour {
         var direct3d = new Vector3(direct2d.x, direct2d.y);
         direct3d = direct3d.normalized * 0.75f;
         direct3d.x += direct2d.x;
-        direct3d.x += direct2d.y;
+        direct3d.y += direct2d.y;
 
         var curCenterPos = gameControl.bridleManager.GetBridleCenterPos();
         curCenterPos.x += direct3d.x;

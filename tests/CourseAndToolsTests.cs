@@ -167,8 +167,9 @@ public class CourseAndToolsTests
 		Assert.Equal(6, ai.CalRank(299));
 	}
 
-	// The plan of every level: its total within the level's bounds, 11 (perfect) counted as 10, and the arrows it
-	// needs exactly those it has: 5, plus 1 for each 9 or 10 and 2 for each 11, none left over or missing.
+	// The plan of every level: its total within the level's bounds, 11 (perfect) counted as 10 and flagged as perfect
+	// on that shot alone, and the arrows it needs exactly those it has: 5, plus 1 for each 9 or 10 and 2 for each 11,
+	// none left over or missing.
 	[Fact]
 	public void EveryPlannedChallengeAddsUpWithinItsLevelAndUsesItsBonusArrows()
 	{
@@ -187,6 +188,7 @@ public class CourseAndToolsTests
 				{
 					Assert.InRange(player.arrowRst[shots], 0, 11);
 					player.SimulateOneShoot(1);
+					Assert.Equal(player.arrowRst[shots] == 11, player.aiChallengeData.isCurArrowPerf);
 					shots++;
 				}
 				Assert.Equal(player.arrowRst.Count, shots);

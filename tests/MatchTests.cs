@@ -228,6 +228,7 @@ public class MatchTests
 		// The AI (shooter 0) starts every arrow; the player answers.
 		ClassicControl game = OpenClassic(1, 2);
 		GameObject hud = game.classicUiManager.gameObject;
+		Assert.Equal(new[] { false, true }, new[] { game.IsSelf(0), game.IsSelf(1) });	// an arrow's shooter index
 		int overtimeArrows = 0;
 		Func<Vector2?> aim = () =>
 		{
