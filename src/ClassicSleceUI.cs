@@ -43,6 +43,7 @@ public class ClassicSleceUI : MonoBehaviour
 		isRulling = false;
 		isClickingShow = false;
 		StartCoroutine(ScroolToItemDelay(0f));
+		particleList.Clear();
 		LoadItems();
 		UIBaseManager.SetParticles(particleList);
 		UIBaseManager.ShowParticles(false,-1);
@@ -360,9 +361,8 @@ public class ClassicSleceUI : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		isClickingShow = false;
 
-		// This reads sliderControl.index again rather than the index argument, so it flips the
-		// card centred when the delay ends.
-		GameObject item = imgContent.transform.GetChild(sliderControl.index - 1).gameObject;
+		// The card that was turned, even if the slider moved during the delay.
+		GameObject item = imgContent.transform.GetChild(index - 1).gameObject;
 		item.transform.eulerAngles = new Vector3(0,0,0);
 		if(isRulling)
 		{

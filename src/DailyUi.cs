@@ -18,6 +18,7 @@ public class DailyUi : MonoBehaviour {
 	public Image imgReceive;
 
 	public void ReLoad(){
+		isReceiveAll = false;
 		DailyDataManager.ResetDailyShowOrder ();
 		LoadItems ();	
 		curIndex = 0;
@@ -120,15 +121,15 @@ public class DailyUi : MonoBehaviour {
 			SetAwardInfo (comleteCond.gameObject, data);
 		}
 		// Counts tasks already received, capped at dailyCount - 1 because only that many
-		// "comeplete" marks exist.
+		// "comeplete" marks exist; the marks above the count are switched off.
 		this.showReceiveCount = DailyDataManager.dailyCompleteCount - DailyDataManager.GetCanReceiveCount ();
 		if (showReceiveCount >= DailyDataManager.dailyCount) {
 			showReceiveCount = DailyDataManager.dailyCount - 1;
 		}
-		for (int i = 0; i < showReceiveCount; i++) {
+		for (int i = 0; i < DailyDataManager.dailyCount - 1; i++) {
 			string imgCompolete = "comeplete" + (i + 1);
 			Image imgComplete1 = comleteCond.transform.Find (imgCompolete).GetComponent<Image> ();
-			imgComplete1.gameObject.SetActive (true);		
+			imgComplete1.gameObject.SetActive (i < showReceiveCount);		
 		}
 		int cntIsReceive= DailyDataManager.GetReceiveCount ();
 		// All received, including the total reward: mark done; all but the total received: allow
@@ -258,7 +259,7 @@ public class DailyUi : MonoBehaviour {
 	}
 
 	public void ClickAllComplete () {
-		// Prevents granting the total reward twice; the flag is never reset in this class.
+		// Prevents granting the total reward twice; ReLoad clears the flag for a new day's reward.
 		if (isReceiveAll) {
 			return;		
 		}

@@ -738,12 +738,12 @@ public class EquipDataManager
 
         if (bestEquip != null)
         {
-            // A better purchase makes the recommendation obsolete, so it is dropped and moved back
-            // into order.
+            // A better purchase makes the recommendation obsolete, so it is moved back into order
+            // (the bought item placed while it still holds the front) and dropped.
             if (equipData.id > bestEquip.id)
             {
-                EquipDataManager.DislodgeRecommended(bestEquip);
                 EquipDataManager.RefreshGrpAfteBetterRecommand(equipData, bestEquip);
+                EquipDataManager.DislodgeRecommended(bestEquip);
             }
             else
             {
@@ -771,8 +771,8 @@ public class EquipDataManager
         }
         else
         {
-            // Other bonuses are fractions truncated to a percent: 0.157 shows as +15%.
-            int otherProp = (int)(propAddtion * 100);
+            // Other bonuses are fractions rounded to a percent: 0.29 shows as +29%.
+            int otherProp = Mathf.RoundToInt(propAddtion * 100);
             return "+" + otherProp + "%";
         }
     }

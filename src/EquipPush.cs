@@ -90,10 +90,11 @@ public class EquipPush : MonoBehaviour
             // The previous preview is hidden before a new one is chosen, so only one preview
             // object is visible at a time.
             erulerObj.SetActive(false);
-            if (isDestroy)
+            if (isDestroy && erulerObj.name != "ErulerGlave")
             {
                 // Old models under Animater are destroyed so that repeated previews don't stack
-                // models. Passing isDestroy false keeps them.
+                // models. Passing isDestroy false keeps them, and the gear preview's skinned mesh
+                // is never a spawned model.
                 GameObject moving = erulerObj.transform.Find("Animater").gameObject;
                 for (int i = 0; i < moving.transform.childCount; ++i)
                 {

@@ -98,7 +98,6 @@ public class EquipShopUiManager : MonoBehaviour
     private void EquipShopInit()
     {
          
-        equipType = EquipType.bow;
         lastType = EquipType.bow;
         RestEquipGrpInfo(EquipType.bow);
 
@@ -112,22 +111,21 @@ public class EquipShopUiManager : MonoBehaviour
         // loaded.
         equipId = System.Convert.ToInt32(GameEventManager.GetEventCondData(GameEventType.ShopGuid));
 
-        equipType = EquipDataManager.GetEquipData(equipId).type;
+        EquipType type = EquipDataManager.GetEquipData(equipId).type;
         lastType = EquipType.bow;
 
-        index = EquipDataManager.GetEquipShowIndex(equipType, equipId);
+        index = EquipDataManager.GetEquipShowIndex(type, equipId);
 
-        RestEquipGrpInfo(equipType, equipId);
+        RestEquipGrpInfo(type, equipId);
 
         LoadItemsBitch(EquipType.bow);
     }
 
     public void ThresholdGuidEvent()
     {
-        equipType = EquipType.bow;
         lastType = EquipType.bow;
         equipId = System.Convert.ToInt32(GameEventManager.GetEventCondData(GameEventType.ThresholdGuid));
-        index = EquipDataManager.GetEquipShowIndex(equipType, equipId);
+        index = EquipDataManager.GetEquipShowIndex(EquipType.bow, equipId);
         RestEquipGrpInfo(EquipType.bow, equipId);
 
         LoadItemsBitch(EquipType.bow);
@@ -631,6 +629,7 @@ public class EquipShopUiManager : MonoBehaviour
                 
                 string appBtnUrl = "ArcherySprite/EquipShop/shop_g_9";
                 btnBuy.GetComponent<Image>().overrideSprite = Resources.Load(appBtnUrl, typeof(Sprite)) as Sprite;
+                imgEquiping.SetActive(true);
                 txtHasEquip.GetComponent<Text>().text = "EQUIPPED";
                 btnBuy.interactable = false;
             }

@@ -12,8 +12,8 @@ public class GameStasticsUi : MonoBehaviour {
 
     void InitUi()
     {
-        // isLoginin is reset every time the screen is enabled, so a login or logout attempt is
-        // locked only until the screen is shown again.
+        // isLoginin is reset every time the screen is enabled, and once a login succeeds or a
+        // logout is done.
         UIBaseManager.UiInit(palMask);
         //进入统计界面时，禁止重复登录
         isLoginin = false;
@@ -159,6 +159,8 @@ public class GameStasticsUi : MonoBehaviour {
         GameSDKManager.s_instance.GoogleLogout();
         // The flag is set here right after the logout call, without waiting for the result.
         GameSDKManager.s_instance.isGoogleLogin = false;
+        btnGoogleLogin.gameObject.SetActive(true);
+        isLoginin = false;
     }
 
     /// <summary>
@@ -169,6 +171,7 @@ public class GameStasticsUi : MonoBehaviour {
         // This flag is set before the refresh so that RefreshGoogleSelfLB shows the name and
         // picture rather than leaving the wait state.
         GameSDKManager.s_instance.isLoadTexture = true;
+        isLoginin = false;
         RefreshGoogleSelfLB();
         topUiManager.RefreshGoogleSelfLB();
     }

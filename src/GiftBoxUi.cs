@@ -139,6 +139,10 @@ public class GiftBoxUi : MonoBehaviour {
 			Image imgAward = award.transform.Find("imgAward").GetComponent<Image>();
 			UIBaseManager.SetAwardTypeSprite(giftLevData.awtype[i],ref imgAward);
 		}
+		for (int i=nAwardTypeCount;i<2;i++)
+		{
+			item.transform.Find("btmaward" + (i+1).ToString()).gameObject.SetActive(false);
+		}
 	}
 
 	public void ClickBtnReceiveGift(int index,GiftType type)
@@ -207,6 +211,7 @@ public class GiftBoxUi : MonoBehaviour {
 			isDeleting = true;
 			curIndex = index;
 			AwardGoldEvent();
+			UnEnableContentGrid();
 			FadeOutAndCheckGift();
 		}
 	}

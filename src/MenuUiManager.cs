@@ -52,6 +52,7 @@ public class MenuUiManager : MonoBehaviour
     void OnDisable()
     {
         UIBaseManager.OnDisableProc();
+        StopAllCoroutines();
     }
 
     //CheckIsOnline
@@ -511,8 +512,8 @@ public class MenuUiManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows counts at once, then starts the polling loop; each enable starts another loop, and
-    /// OnDisable does not stop coroutines by itself.
+    /// Shows counts at once, then starts the polling loop; each enable starts it again, and
+    /// OnDisable stops it.
     /// </summary>
     private void DoRefreshOnline()
     {

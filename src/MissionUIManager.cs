@@ -314,8 +314,10 @@ public class MissionUIManager : MonoBehaviour
 
         MusicManager.PlaySoundWithEvent(SoundEvent.reward, -1);
 
-        MissionDataManager.RemoveMissionAfterAward(index);
         int awardGold = GameLevTargetManager.BalanceMissionReward(index);
+        MissionDataManager.RemoveMissionAfterAward(index);
+        GameDataManager.ChangeGold(awardGold);
+        GameDataManager.ChangeExp(Mathf.FloorToInt(GameConfig.expMission * EquipDataManager.GetPropAdd(PropType.skill)));
         for (int i = 0; i < awardImgCount; i++)
         {
             GameObject imgAward = Instantiate(imgAwardModel);
@@ -328,8 +330,6 @@ public class MissionUIManager : MonoBehaviour
             listImgAward.Add(imgAward);
             yield return null;
         }
-        GameDataManager.ChangeGold(awardGold);
-        GameDataManager.ChangeExp(Mathf.FloorToInt(GameConfig.expMission * EquipDataManager.GetPropAdd(PropType.skill)));
         GameEventManager.CheckHasEvent(GameEventType.levup,GetComponent<LevelUpSubscriber>());
         GameEventManager.CheckHasEvent(GameEventType.firstLevup, GetComponent<FirstLevupSubscriber>());
         txtGold.text = GameDataManager.gold.ToString();

@@ -373,8 +373,7 @@ public static class UIBaseManager
 	{
 		for (int i = 0; i < particles.Count; i++)
 		{
-			// A screen may keep particles it has destroyed in its list (ClassicSleceUI reloads its items).
-			if ((index < 0 || index == i) && particles[i] != null)
+			if (index < 0 || index == i)
 			{
 				particles[i].SetActive(show);
 			}

@@ -45,7 +45,7 @@ public class ViewAdvForDouble : MonoBehaviour {
 		awtypes = tmpAwtypes;
 		awards = tmpAwards;
 		// The panel has exactly two slots, award1 and award2. With fewer award types only that
-		// many slots are filled, and any entries past two are ignored.
+		// many slots are filled and the other is hidden; any entries past two are ignored.
 		int awardCount = 2;
 		GameObject[] objAwards = new GameObject[awardCount];
 		for (int i = 0; i < awardCount; i++) {
@@ -65,6 +65,9 @@ public class ViewAdvForDouble : MonoBehaviour {
 
 			var count = objAwards [i].transform.Find ("txtAward").GetComponent<Text> ();
 			count.text = awards [i].ToString();
+		}
+		for (int i = awardCount; i < objAwards.Length; i++) {
+			objAwards [i].SetActive (false);
 		}
 	}
 

@@ -97,7 +97,7 @@ public class EquipRulesTests
 		// a bow better than the recommended one drops it too; with the best arrow owned none is left to offer
 		Assert.True(Buy(5));
 		Assert.Null(EquipDataManager.GetRecommendEquip(EquipType.bow));
-		AssertEveryItemShownOnce(EquipType.bow);
+		Assert.Equal(new[] { 1, 3, 5, 2, 4 }, EquipDataManager.GetEquipGrpShow(EquipType.bow));	// owned in order, then the rest
 		Assert.True(Buy(9));
 		MakeItTomorrow();
 		Assert.Null(EquipDataManager.GetRecommendEquip(EquipType.bow));

@@ -209,6 +209,16 @@ public class ShopTests
 		Pick(s, EquipType.gear, 12);
 		Assert.True(Locked(s));
 		Assert.False(shop.recommendFlag.gameObject.activeSelf);
+
+		// closed on the gear tab and opened again: the bow tab, and the gear tab still has its glove model
+		shop.ClickBackBtn();
+		Host.Run(0.5f);
+		s.Open("cvsEquipShop");
+		Assert.Equal("Wooden Bow", shop.txtName.text);
+		shop.ClickGearBtn();
+		Host.Run(0.5f);
+		Assert.Equal("Leather Glove", shop.txtName.text);
+		Assert.NotNull(shop.rtCamera.transform.Find("ErulerGlave/Animater/wolfarms_skin_new"));
 	}
 
 	[Fact]

@@ -127,6 +127,7 @@ namespace UnityEngine
         internal bool m_Awoken, m_Started, m_EnableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var m = EngineHost.FindMessageMethod(GetType(), methodName, value);
