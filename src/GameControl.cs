@@ -67,7 +67,7 @@ public class GameControl : MonoBehaviour
         isDoAsync = false;
         shooterManager.Init(0, true);
         cameraManager.Init();
-        if (GameConfig.aimViewMode == 1)
+        if (GameConfig.aimViewMode == ViewMode.jointView)
         {
             cameraManager.ResetShootCameraStartRatation(true);
         }
@@ -241,7 +241,7 @@ public class GameControl : MonoBehaviour
         // holds its activation until the status becomes gameOver.
         StartCoroutine(GoToFinishUi("cvsTrainSelect"));
         //Umeng 关卡统计
-        UmengTrack.Track(UmengTrack.TRACK_ID.Level, 1, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Start, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
     }
 
     //游戏状态自动转换
@@ -452,8 +452,7 @@ public class GameControl : MonoBehaviour
 
     protected Vector3 CalShootVelocityToArrow(Rigidbody rb)
     {
-        Vector3 force = shooterManager.transform.forward * arrowImplus;
-        return force;
+        return shooterManager.transform.forward * arrowImplus;
     }
 
     protected Vector3 AddExtralVelocityToArrow(Rigidbody rb)
@@ -480,8 +479,7 @@ public class GameControl : MonoBehaviour
         offsetArrowAndSight.z = 0;
         Vector3 sightRelative = offsetArrowAndSight / timeFly;      //瞄准
         Vector3 windRelate = environmentManager.AddWindOffset(shooterManager.arrow, GetBridleDesignDistance()) / timeFly;
-        Vector3 force = windRelate + sightRelative;
-        return force;
+        return windRelate + sightRelative;
     }
 
     protected virtual void CalResultEvaluate(Vector3 velocityShoot = default(Vector3))
@@ -602,8 +600,7 @@ public class GameControl : MonoBehaviour
         float predictionMag = Getppredictionmagnitude(velocityShoot);
 
         //计算环位并保存预计落点的记录环位的碰撞体大小
-        float preRings = bridleManager.CalPrecisionScore(predictionMag);
-        return preRings;
+        return bridleManager.CalPrecisionScore(predictionMag);
     }
 
     virtual protected float Getppredictionmagnitude(Vector3 velocityShoot = default(Vector3))
@@ -621,8 +618,7 @@ public class GameControl : MonoBehaviour
         Vector3 subPosition = lastPredictionPosition - bridlePosition;
         // Depth is dropped, so the miss distance is measured only in the target's face plane.
         subPosition.z = 0;
-        float predictionMag = subPosition.magnitude;
-        return predictionMag;
+        return subPosition.magnitude;
     }
 
     //检测箭是否出界(只在射击环节才检测)
@@ -669,11 +665,11 @@ public class GameControl : MonoBehaviour
         PassTargetModeFinish();
         if (status == ShootStatus.Sucess)
         {
-            UmengTrack.Track(UmengTrack.TRACK_ID.Level, 2, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Win, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
         }
         else
         {
-            UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
         }
         DailyDataManager.AddCompPercetCount(TaskType.completeTraining, 1);
         // Only every fifth training level reports its total score.

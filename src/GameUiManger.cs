@@ -338,7 +338,7 @@ public class GameUiManger : GameUiBaseManager
         MusicManager.StopMusic();
         MusicManager.PlayMusic(0);
         gameControl.CheckHasAsync("cvsTrainSelect");
-        UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
         gameControl.setShootStatus(ShootStatus.gameOver);
     }
 
