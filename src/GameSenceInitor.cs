@@ -364,13 +364,13 @@ public class GameSenceInitor : MonoBehaviour
         }
         else if (GameDataManager.gameMode == GameMode.rush)
         {
-            RushData classicData = RushDataManager.GetCurRushData();
-            scene = classicData.scene;
+            RushData rushData = RushDataManager.GetCurRushData();
+            scene = rushData.scene;
         }
         else
         {
-            GameLevData classicData = GameDataManager.GetGameLevData();
-            scene = classicData.scene;
+            GameLevData levData = GameDataManager.GetGameLevData();
+            scene = levData.scene;
         }
 
         string prefebName = "prefeb/scene/";
