@@ -89,10 +89,10 @@ public class GameUiBaseManager : MonoBehaviour
         StartCoroutine(RemoveGmoDelay(txtPoints.gameObject, 2f));
     }
 
-    IEnumerator RemoveGmoDelay(GameObject gameObject, float delaytime)
+    IEnumerator RemoveGmoDelay(GameObject objToRemove, float delaytime)
     {
         yield return new WaitForSeconds(delaytime);
-        Destroy(gameObject);
+        Destroy(objToRemove);
     }
 
 
