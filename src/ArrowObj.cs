@@ -41,8 +41,8 @@ public class ArrowObj : MonoBehaviour
             return;
         }
         // A damped swing around the rest pose: 25 swings per second fading out over shakeTime.
-        float k = shakeLeft / shakeTime;
-        float angle = Mathf.Sin((shakeTime - shakeLeft) * 25f * 2f * Mathf.PI) * shakeAngle * k;
+        float fade = shakeLeft / shakeTime;
+        float angle = Mathf.Sin((shakeTime - shakeLeft) * 25f * 2f * Mathf.PI) * shakeAngle * fade;
         transform.rotation = restRotation * Quaternion.Euler(angle, angle * 0.5f, 0);
     }
 }

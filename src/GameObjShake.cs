@@ -43,8 +43,8 @@ public class GameObjShake : MonoBehaviour
 		if (shake > 0)
 		{
 			// Each axis offset falls in -shakeAmount to shakeAmount around the rest, scaled by frame.
-			Vector3 e = new Vector3((Random.value * 2 - 1) * shakeAmount, (Random.value * 2 - 1) * shakeAmount, 0)*frame;
-			camTransform.localPosition = originalPos + e;
+			Vector3 offset = new Vector3((Random.value * 2 - 1) * shakeAmount, (Random.value * 2 - 1) * shakeAmount, 0)*frame;
+			camTransform.localPosition = originalPos + offset;
 
 			// decreaseFactor 2 makes a 1-second shake last half a second.
 			shake -= Time.deltaTime * decreaseFactor;
