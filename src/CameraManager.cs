@@ -482,7 +482,7 @@ public class CameraManager : MonoBehaviour
 	private void ViewBridleOver(){
 		isCameraToBridleMoving = false;
 		isCameraArriveCenter = false;
-        if(GameConfig.aimViewMode == 1)
+        if(GameConfig.aimViewMode == ViewMode.jointView)
         {
             ResetShootCameraStartRatation(false);
         }
@@ -651,7 +651,7 @@ public class CameraManager : MonoBehaviour
 				     shootCamera.transform.position = startPostionCamera + vectorMove.normalized * curveBack.Evaluate (backLastTime/(gameControl.timeBtwRound-0.2f)) * distFrmCmrToBrl;
 			}
 		}
-        if(GameConfig.aimViewMode == 1)
+        if(GameConfig.aimViewMode == ViewMode.jointView)
         {
             // This turns at 600 degrees per second toward the start rotation cached by
             // ResetShootCameraStartRatation.

@@ -186,7 +186,7 @@ public class GameConfig :MonoBehaviour{
     public static float achieveDoubleProbability=0.4f;
 
     //老视角
-    public static int aimViewMode=1;
+    public static int aimViewMode=ViewMode.jointView;
     /// <summary>
     /// Rotation limits are Euler degrees wrapped into 0..360, so an upward limit of 341 means 19
     /// degrees above level and a left limit of 345 means 15 degrees left.

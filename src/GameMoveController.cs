@@ -119,7 +119,7 @@ public class GameMoveController : MonoBehaviour
         {
             // The camera follows the bow only in view mode 1, and only past the static limits,
             // shifted by that margin. Inside the limits its angle is zero.
-            if (GameConfig.aimViewMode != 1)
+            if (GameConfig.aimViewMode != ViewMode.jointView)
                 return;
             Vector3 cameraFinal = new Vector3(0, 0, 0);
             if (gameControl.shooterManager.transform.eulerAngles.y >= 180)

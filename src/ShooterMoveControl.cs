@@ -81,7 +81,7 @@ public class ShooterMoveControl : MonoBehaviour {
         MoveShooter(h, v);
 
         //鼠标上下移动时，只允许瞄准镜在原地瞄准
-        if (GameConfig.aimViewMode == 1) {
+        if (GameConfig.aimViewMode == ViewMode.jointView) {
             CameraMoveFollowBow();
         }
     }
