@@ -124,9 +124,9 @@ public class CameraManager : MonoBehaviour
     {
 		// Random.Range with int bounds excludes the upper bound. This picks 0 to 3, matching the
 		// four entries in each list.
-		int randy = UnityEngine.Random.Range(0, 4);
-		initOffsetPerf = initOffsetPerfList [randy];
-		minOffsetPerf = minOffsetPerfList [randy];
+		int randomIndex = UnityEngine.Random.Range(0, 4);
+		initOffsetPerf = initOffsetPerfList [randomIndex];
+		minOffsetPerf = minOffsetPerfList [randomIndex];
     }
 
 
@@ -888,10 +888,10 @@ public class CameraManager : MonoBehaviour
 
 	public void CalShootingTime(Vector3 speed){
 
-		float bripatz = gameControl.bridleManager.transform.position.z;
+		float bridleZ = gameControl.bridleManager.transform.position.z;
 		Vector3 cameraPos = shootCamera.transform.position;
 		Vector3 arrowPos = arrow.transform.position;
-		distInitBtwArrowAndBridle = bripatz - arrowPos.z;
+		distInitBtwArrowAndBridle = bridleZ - arrowPos.z;
 		// Flight time is the z gap divided by the forward speed. For example, 30 units at 60 per
 		// second gives 0.5 s. A zero speed.z makes this infinite under float division.
 		timeShooting = distInitBtwArrowAndBridle / speed.z;
@@ -929,12 +929,12 @@ public class CameraManager : MonoBehaviour
 		LookatTarget(shootCamera.gameObject,arrow,defRotation*Time.deltaTime);
 
 		gameControl.startTime = Time.time;
-		float bripatz = gameControl.bridleManager.transform.position.z;
+		float bridleZ = gameControl.bridleManager.transform.position.z;
 		Vector3 cameraPos = shootCamera.transform.position;
 		float distx = minOffsetPerf.x-initOffsetPerf.x;
 		float disty = minOffsetPerf.y - initOffsetPerf.y;
 		Vector3 arrowPos = arrow.transform.position;
-		distInitBtwArrowAndBridle = bripatz-arrowPos.z;
+		distInitBtwArrowAndBridle = bridleZ-arrowPos.z;
 		// perfect表现时，同时到达预定点和最高点
 		timeShooting = timeShooting*0.5f;
 		 lastTimeShooting = 0;
