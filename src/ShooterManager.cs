@@ -162,34 +162,31 @@ public class ShooterManager : MonoBehaviour {
         }
 
         var randomId = EquipDataManager.GetEquipsByGrpType(type)[randomIndex];
-        var data = EquipDataManager.GetEquipData(randomId);
-        return data;
+        return EquipDataManager.GetEquipData(randomId);
     }
 
     public void CreateNewBow() {
-        bow = Instantiate(bowModel) as GameObject;
+        bow = Instantiate(bowModel);
         bow.transform.SetParent(transform, false);
         bow.transform.localPosition = bowOffset;
         bow.transform.localRotation = Quaternion.Euler(new Vector3(0,0,0));
     }
 
     public void CreateNewArrow(int shooterIdx = 0) {
-        arrow = Instantiate(arrowModel) as GameObject;
+        arrow = Instantiate(arrowModel);
         arrow.transform.SetParent(transform, false);
         arrow.transform.localPosition = initArrowPos;
         arrow.transform.localRotation= Quaternion.Euler(0,0,0);
 
         var erraweffect=arrow.transform.Find("erraweffect");
         if (erraweffect!=null) {
-            GameObject ggerraweffect = erraweffect.gameObject;
-            ggerraweffect.SetActive(false);
+            erraweffect.gameObject.SetActive(false);
         }
        
 
         var taileffect = arrow.transform.Find("taileffect");
         if (taileffect!=null) {
-            GameObject ggtaileffect = taileffect.gameObject;
-            ggtaileffect.SetActive(false);
+            taileffect.gameObject.SetActive(false);
         }
 
         isArrowNew = true;
@@ -304,8 +301,7 @@ public class ShooterManager : MonoBehaviour {
                 gameControl.setShootStatus(ShootStatus.aiming);
 
                 if (GameDataManager.gameMode == GameMode.train || GameDataManager.gameMode == GameMode.mission) {
-                    var btnpause=gameUiManager.btnPauseGame.gameObject;
-                    btnpause.SetActive(false);
+                    gameUiManager.btnPauseGame.gameObject.SetActive(false);
                 }
             }
         } else {
@@ -429,14 +425,12 @@ public class ShooterManager : MonoBehaviour {
     public void HideArrowEffect() {
         var gameObjecterraweffect =arrow.transform.Find("erraweffect") ;
         if (gameObjecterraweffect!=null) {
-            GameObject ggerraweffect = gameObjecterraweffect.gameObject;
-            ggerraweffect.SetActive(false);
+            gameObjecterraweffect.gameObject.SetActive(false);
         }
 
         var gameObjecttaileffect = arrow.transform.Find("taileffect");
         if (gameObjecttaileffect!=null) {
-            GameObject ggtaileffect = gameObjecttaileffect.gameObject;
-            ggtaileffect.SetActive(false);
+            gameObjecttaileffect.gameObject.SetActive(false);
         }
         
     }
@@ -457,14 +451,12 @@ public class ShooterManager : MonoBehaviour {
     public void HideArrowEffect(GameObject curarrow) {
         var gameObjecterraweffect = curarrow.transform.Find("erraweffect");
         if (gameObjecterraweffect!=null){
-            GameObject ggerraweffect = gameObjecterraweffect.gameObject;
-            ggerraweffect.SetActive(false);
+            gameObjecterraweffect.gameObject.SetActive(false);
         }
 
         var gameObjecttaileffect = curarrow.transform.Find("taileffect");
         if (gameObjecttaileffect!=null){
-            GameObject ggtaileffect = gameObjecttaileffect.gameObject;
-            ggtaileffect.SetActive(false);
+            gameObjecttaileffect.gameObject.SetActive(false);
         }
     }
 
@@ -519,14 +511,12 @@ public class ShooterManager : MonoBehaviour {
     public void ShowArrowEffect() {
         var gameObjecterraweffect = arrow.transform.Find("erraweffect");
         if (gameObjecterraweffect!=null){
-            GameObject ggerraweffect = gameObjecterraweffect.gameObject;
-            ggerraweffect.SetActive(true);
+            gameObjecterraweffect.gameObject.SetActive(true);
         }
 
         var gameObjecttaileffect = arrow.transform.Find("taileffect");
         if (gameObjecttaileffect!=null) {
-            GameObject ggtaileffect = gameObjecttaileffect.gameObject;
-            ggtaileffect.SetActive(true);
+            gameObjecttaileffect.gameObject.SetActive(true);
         }
         
     }
