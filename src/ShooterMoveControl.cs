@@ -71,9 +71,8 @@ public class ShooterMoveControl : MonoBehaviour {
     /// </summary>
     Vector2 CalDisplacementsAfterSmoothAdjust(float x, float y) {
         var joyOffset = new Vector2(x, y);
-        var update = curveAimSmooth[speedType].Evaluate(joyOffset.magnitude);
-        var outOffset = joyOffset.normalized * update;
-        return outOffset;
+        var length = curveAimSmooth[speedType].Evaluate(joyOffset.magnitude);
+        return joyOffset.normalized * length;
     }
 
     private void Move(float h, float v) {
