@@ -95,9 +95,6 @@ public class SplineTargetMovement : TargetMovement
     }
 
     public float GetPredictionPassTime(float predictionTime) {
-        float time;
-        time = splineAnimator.passedTime + predictionTime *splineAnimator.speed;
-
-        return time;
+        return splineAnimator.passedTime + predictionTime *splineAnimator.speed;
     }
 }
