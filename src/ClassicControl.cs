@@ -65,7 +65,7 @@ using DG.Tweening;
 				(senceInitor.shooters[i].transform).GetComponent<ShooterManager>().Init(i,isSelf);
 			}
 			cameraManager.Init();
-			if(GameConfig.aimViewMode==1)
+			if(GameConfig.aimViewMode==ViewMode.jointView)
 				cameraManager.ResetShootCameraStartRatation(true);
 		}
 
@@ -172,8 +172,7 @@ using DG.Tweening;
 
 		public override float GetBridleDesignDistance()
 		{
-			ClassicSoloData csd=ClassicDataManager.GetCurClassicData();
-			return csd.roundDatas[ClassicDataManager.gameRound-1].distBridle;
+			return ClassicDataManager.GetCurClassicData().roundDatas[ClassicDataManager.gameRound-1].distBridle;
 		}
 
 		void CheckBowInRange()
@@ -193,8 +192,7 @@ using DG.Tweening;
 
 		protected void InitOtherParam()
 		{
-			ShooterManager sm=GetOtherShooter();
-			CalOtherArrowImplus(GetBridleDesignDistance(),sm.bowData);
+			CalOtherArrowImplus(GetBridleDesignDistance(),GetOtherShooter().bowData);
 		}
 
 		public ShooterManager GetOtherShooter()
@@ -449,8 +447,7 @@ using DG.Tweening;
 			cameraManager.ResetShootCamera();
 			cameraManager.isCameraBackStart=false;
 			cameraManager.isCameraGoAhead=false;
-			GameObject pauseBtn=classicUiManager.btnPauseGame.gameObject;
-			pauseBtn.SetActive(true);
+			classicUiManager.btnPauseGame.gameObject.SetActive(true);
 			isEnterBridle=false;
 			bridleManager.movement.GetComponent<TargetMovement>().ResumeMove();
 
@@ -510,10 +507,8 @@ using DG.Tweening;
 
 		protected void OtherCalAndArrowAddVelocity()
 		{
-			Vector3 tmpEulerAngles;
 			Vector3 aimDirUnit=(otherHitPos-shooterManager.arrow.transform.position).normalized;
-			tmpEulerAngles=Quaternion.FromToRotation(Vector3.forward,aimDirUnit).eulerAngles;
-			shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(tmpEulerAngles);
+			shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(Quaternion.FromToRotation(Vector3.forward,aimDirUnit).eulerAngles);
 			Rigidbody arrowBody=shooterManager.arrow.GetComponent<Rigidbody>();
 			Vector3 impluse=aimDirUnit*otherArrowImplus;
 			// VelocityChange sets speed directly regardless of the arrow's mass.
@@ -791,8 +786,7 @@ using DG.Tweening;
 
 		protected Vector2 CalHitOffset()
 		{
-			Vector2 ret=UnityEngine.Random.insideUnitCircle*0.5f;
-			return ret;
+			return UnityEngine.Random.insideUnitCircle*0.5f;
 		}
 
 
@@ -1064,7 +1058,6 @@ using DG.Tweening;
 		{
 			if(classicUiManager.isPause==false)
 			{
-				Vector3 touchPos=Input.mousePosition;
 				if(Input.GetMouseButtonDown(0) || (Input.touchCount>0&&Input.GetTouch(0).phase==TouchPhase.Began))
 				{
 					Vector3 tmpPos=Input.mousePosition;
