@@ -194,8 +194,7 @@ public class RushControl : GameControl {
 
     public override float GetBridleDesignDistance()
     {
-        RushData rushData = RushDataManager.GetCurRushData();
-        return rushData.distBridle;
+        return RushDataManager.GetCurRushData().distBridle;
     }
 
     /// <summary>
