@@ -278,9 +278,8 @@ public class GameDentargBase : GameAiMatchBase
         {
             if (playCount[curGameLev - 1] < 2)
             {
-                int random = 3;
                 // Random.Range with int bounds excludes the maximum, so this subtracts 0, 1 or 2.
-                lastLev[curGameLev - 1] = avgPlayLev - UnityEngine.Random.Range(0, random);
+                lastLev[curGameLev - 1] = avgPlayLev - UnityEngine.Random.Range(0, 3);
             }
             else
             {
@@ -320,8 +319,7 @@ public class GameDentargBase : GameAiMatchBase
             lastLev[curGameLev - 1] = prePlayBestLev + diff;
             if(lastLev[curGameLev - 1] < avgPlayLev)
             {
-                int random = 3;
-                lastLev[curGameLev - 1] = avgPlayLev - UnityEngine.Random.Range(1, random);
+                lastLev[curGameLev - 1] = avgPlayLev - UnityEngine.Random.Range(1, 3);
             }
         }
     }
@@ -349,14 +347,12 @@ public class GameDentargBase : GameAiMatchBase
         {
             if (curGameLev >= 1 && curGameLev <= 4)
             {
-                int random = 3;
-                int diff = UnityEngine.Random.Range(1, random);
+                int diff = UnityEngine.Random.Range(1, 3);
                 lastLev[curGameLev - 1] = avgPlayLev - diff;
             }
             else
             {
-                int random = 3;
-                int diff = UnityEngine.Random.Range(0, random);
+                int diff = UnityEngine.Random.Range(0, 3);
                 lastLev[curGameLev - 1] = avgPlayLev - diff;
             }
         }
@@ -368,21 +364,18 @@ public class GameDentargBase : GameAiMatchBase
         {
             if (curGameLev >= 1 && curGameLev <= 4)
             {
-                int random = 3;
-                int diff = UnityEngine.Random.Range(1, random);
+                int diff = UnityEngine.Random.Range(1, 3);
                 lastLev[curGameLev - 1] = avgPlayLev - diff;
             }
             else
             {
-                int random = 3;
-                int diff = UnityEngine.Random.Range(0, random);
+                int diff = UnityEngine.Random.Range(0, 3);
                 lastLev[curGameLev - 1] = avgPlayLev - diff;
             }
         }
         else
         {
-            int random = 3;
-            int diff = UnityEngine.Random.Range(1, random);
+            int diff = UnityEngine.Random.Range(1, 3);
             lastLev[curGameLev - 1] = lastLev[curGameLev - 1] - diff;
         }
     }
@@ -444,7 +437,6 @@ public class GameDentargBase : GameAiMatchBase
         DentargAiData levData = aiMatchDatas[curGameLev - 1];
         GameAiMatch curMatch = levData.matchData[curAiLev - 1];
         // Float Random.Range includes both ends.
-        float aiOneShootResult = UnityEngine.Random.Range(curMatch.minScore, curMatch.maxScore);
-        return aiOneShootResult;
+        return UnityEngine.Random.Range(curMatch.minScore, curMatch.maxScore);
     }
 }
