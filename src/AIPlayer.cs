@@ -82,7 +82,7 @@ public class AIPlayer
         int notAddCount=0;
       
         int lowValue = 0; 
-        int addDiamPerMissionM=0;
+        int diffTens=0;
 
         // At least this many arrows must score because each non-scoring arrow gives up at least 2
         // rings.
@@ -96,14 +96,14 @@ public class AIPlayer
         {
             lowRealAdd = preTotalArrowCount - lowValue;
         }
-        addDiamPerMissionM = (curTotalRingsTem - preTotalRings) / 10;
+        diffTens = (curTotalRingsTem - preTotalRings) / 10;
         upRealAdd = diffArrowCount;
 
         if (preTotalArrowCount == ChallengeDataManager.fullArrowCounts)
         {
-            if (upRealAdd < preTotalArrowCount - addDiamPerMissionM)
+            if (upRealAdd < preTotalArrowCount - diffTens)
             {
-                upRealAdd = preTotalArrowCount - addDiamPerMissionM;
+                upRealAdd = preTotalArrowCount - diffTens;
             }
         }
 
@@ -123,28 +123,28 @@ public class AIPlayer
 
         int lastNine=0;
         int lastTen=0;
-        int index=0;
-        int addMissionDiam=0;
+        int goodCount=0;
+        int lastPerf=0;
         int notPerfectDiff = notAddCount * 10;
         int diffValueTemp = 0;
 
-        index = -1;
-        int indexRstOrder=-1;
+        goodCount = -1;
+        int minGoodCount=-1;
 
         int resRealAdd = -1;
         // Looks for a split of scoring arrows into 9/10 and perfect that gives the needed bonus
-        // arrows: index arrows give 1 each and the rest give 2 each.
+        // arrows: goodCount arrows give 1 each and the rest give 2 each.
         if (preTotalArrowCount == ChallengeDataManager.fullArrowCounts)
         {
-            while (indexRstOrder < realAddCount)
+            while (minGoodCount < realAddCount)
             {
-                index++;
-                addMissionDiam = realAddCount - index;
+                goodCount++;
+                lastPerf = realAddCount - goodCount;
 
-                if (index + addMissionDiam * 2 >= diffArrowCount)
+                if (goodCount + lastPerf * 2 >= diffArrowCount)
                 {
-                    if (indexRstOrder == -1)
-                        indexRstOrder = index;
+                    if (minGoodCount == -1)
+                        minGoodCount = goodCount;
                     if (resRealAdd < realAddCount)
                     {
                         resRealAdd++;
@@ -162,18 +162,18 @@ public class AIPlayer
         }
         else
         {
-            while (indexRstOrder < realAddCount)
+            while (minGoodCount < realAddCount)
             {
-                index++;
-                addMissionDiam = realAddCount - index;
+                goodCount++;
+                lastPerf = realAddCount - goodCount;
 
-                // Only an exact bonus-arrow count is accepted here. If none matches, indexRstOrder
+                // Only an exact bonus-arrow count is accepted here. If none matches, minGoodCount
                 // stays -1.
-                if (index + addMissionDiam * 2 == diffArrowCount)
+                if (goodCount + lastPerf * 2 == diffArrowCount)
                 {
-                    if (indexRstOrder == -1)
-                        indexRstOrder = index;
-                    resRealAdd = indexRstOrder;
+                    if (minGoodCount == -1)
+                        minGoodCount = goodCount;
+                    resRealAdd = minGoodCount;
                     break;
                 }
            
@@ -190,13 +190,13 @@ public class AIPlayer
             if (resRealAdd > diffValueTemp)
             {
                 lastNine = diffValueTemp;
-                index = Random.Range(lastNine, resRealAdd + 1);
-                lastTen = index - lastNine;
+                goodCount = Random.Range(lastNine, resRealAdd + 1);
+                lastTen = goodCount - lastNine;
             }
             else
             {
-                index = resRealAdd;
-                lastNine = index;
+                goodCount = resRealAdd;
+                lastNine = goodCount;
                 lastTen = 0;
             }
         }
@@ -208,28 +208,28 @@ public class AIPlayer
             {
                 diffValue2=resRealAdd;
             }
-            if (indexRstOrder == resRealAdd)
+            if (minGoodCount == resRealAdd)
             {
-                index = indexRstOrder;
+                goodCount = minGoodCount;
             }
             else
             {
-                index = Random.Range(indexRstOrder, diffValue2 + 1);
+                goodCount = Random.Range(minGoodCount, diffValue2 + 1);
             }
             // At most diffValue2 nines, so the non-scoring arrows keep their minimum loss of 2 each.
-            lastNine=Random.Range(0, Mathf.Min(index, diffValue2) + 1);
-            lastTen=index-lastNine;
+            lastNine=Random.Range(0, Mathf.Min(goodCount, diffValue2) + 1);
+            lastTen=goodCount-lastNine;
         }
 
        
-        addMissionDiam = realAddCount - index;
+        lastPerf = realAddCount - goodCount;
 
         int curDiffValue= diffValue - lastNine;
 
         List<int> arrowRstNoOrder = new List<int>();
 
         int lowBoder=2;
-        int add=notAddCount;
+        int notAddLeft=notAddCount;
 
         // Each non-scoring arrow loses between 2 and 10 rings, chosen so the arrows still to come
         // can take up the remaining shortfall. Its score is 10 minus the loss, so 0..8.
@@ -238,7 +238,7 @@ public class AIPlayer
             int lastRing = 0;
             int lowTemp=0;
 
-            lowTemp = curDiffValue -  (add - 1) * 10;
+            lowTemp = curDiffValue -  (notAddLeft - 1) * 10;
             
             if (lowTemp < lowBoder)
             {
@@ -249,7 +249,7 @@ public class AIPlayer
                 lowTemp = 10;
             }
 
-            int upTemp=curDiffValue - lowBoder * (add - 1);
+            int upTemp=curDiffValue - lowBoder * (notAddLeft - 1);
 
             upTemp = upTemp>10?10:upTemp;
 
@@ -264,7 +264,7 @@ public class AIPlayer
             int curRstValue=10 - lastRing;
             arrowRstNoOrder.Add(curRstValue);
             curDiffValue -= lastRing;
-            add--;
+            notAddLeft--;
         }
 
         for (int i = 0; i < lastNine; i++)
@@ -275,7 +275,7 @@ public class AIPlayer
         {
             arrowRstNoOrder.Add(10);
         }
-        for (int i = 0; i < addMissionDiam; i++)
+        for (int i = 0; i < lastPerf; i++)
         {
             arrowRstNoOrder.Add(11);
         }
@@ -286,7 +286,7 @@ public class AIPlayer
       
         int lastNine1 = lastNine;
         int lastTen1 = lastTen;
-        int lastPerf1 = addMissionDiam;
+        int lastPerf1 = lastPerf;
         int notPerfect1 = notAddCount;
         int totalCount1 = GameConfig.challengeArrowCount;
         if (preTotalArrowCount != arrowRstNoOrder.Count)
@@ -304,7 +304,6 @@ public class AIPlayer
         {
 
            
-            int num=arrowRstNoOrder.Count;
             int randIndex=-1;
             bool bRandom = false;
 
@@ -325,7 +324,7 @@ public class AIPlayer
                 if (randMax < notPerfect1)
                 {
                     //非完美满箭产生优先被用掉
-                    if (add == 0)
+                    if (notAddLeft == 0)
                     {
                         bRandom = false;
                         randIndex = GetAddType(ref lastNine1, ref lastTen1, ref lastPerf1);
