@@ -221,15 +221,14 @@ public class RushDataManager {
 		// Higher difficulty lowers both bounds, and resistance softens the drop. For example, min
 		// 7, max 10, resistance 0.5 and difficulty 2 give min 7 - floor(1.5) = 6 and max 10 -
 		// floor(0.5) = 10.
-		minScore -= Mathf.FloorToInt((1 - (float)matchData.diffcultResistance) * weightMin * (diffcult - 1));
+		minScore -= Mathf.FloorToInt((1 - matchData.diffcultResistance) * weightMin * (diffcult - 1));
 		minScore = minScore >1 ? minScore :1;
-		maxScore = maxScore - Mathf.FloorToInt((1 - (float)matchData.diffcultResistance) * weightMax * (diffcult - 1));
+		maxScore = maxScore - Mathf.FloorToInt((1 - matchData.diffcultResistance) * weightMax * (diffcult - 1));
 		// max is raised to min if needed, so the range below is never empty.
 		maxScore = maxScore >= minScore ? maxScore : minScore;
 
 		// The integer Random.Range excludes the upper bound, hence the + 1 to include maxScore.
-		int result = Random.Range(minScore, maxScore + 1);
-		return result;
+		return Random.Range(minScore, maxScore + 1);
 	}
 
 	private static int CalFaultPalyResult()
