@@ -210,8 +210,7 @@ public class ClassicSleceUI : MonoBehaviour
 
 	public GameObject GetItem(int index)
 	{
-		GameObject itemGo = imgContent.transform.GetChild(index - 1).gameObject;
-		return itemGo;
+		return imgContent.transform.GetChild(index - 1).gameObject;
 	}
 
 	/// <summary>
