@@ -64,12 +64,12 @@ public class CourseUiManager : GameUiBaseManager {
 		GameObject item = btmTarget.transform.Find (imgArrowID).gameObject;
 		Image imgFinish = item.transform.Find ("imgFinish").GetComponent<Image> ();
 		imgFinish.gameObject.SetActive (true);
-		Tween tweenLeft = imgFinish.rectTransform.DOScale(1f, 0.4f);
-		tweenLeft.SetAutoKill ();
+		Tween tweenScale = imgFinish.rectTransform.DOScale(1f, 0.4f);
+		tweenScale.SetAutoKill ();
 		Tween tweenUp = imgFinish.rectTransform.DOLocalMoveY (0, 0.2f, false);
 		tweenUp.SetAutoKill ();
 		Sequence btmToMid = DOTween.Sequence ();
-		btmToMid.Append (tweenLeft);
+		btmToMid.Append (tweenScale);
 		// Join makes the move run alongside the scale instead of after it.
 		btmToMid.Join (tweenUp);	
 		// Particles appear once the 0.2 s move is done.
