@@ -131,11 +131,9 @@ public class EquipDataManager
         equipGrpByTypeShow = new List<List<int>>();
         for (int i = 0; i < equipTypeCount; i++)
         {
-            List<int> equipGrp = new List<int>();
-            equipGrpByType.Add(equipGrp);
+            equipGrpByType.Add(new List<int>());
 
-            List<int> equipGrp2 = new List<int>();
-            equipGrpByTypeShow.Add(equipGrp2);
+            equipGrpByTypeShow.Add(new List<int>());
         }
 
         List<EquipData> equipDatas = equipConfData.equipDataList;
@@ -351,7 +349,7 @@ public class EquipDataManager
             equipRecomStatus.Add(EquipRecomStatus.noUse);
 
             // Stored as 1, the same value the in-memory list gets from noUse.
-            tempStatus.Add(1);
+            tempStatus.Add((int)EquipRecomStatus.noUse);
         }
 
         PlayerPrefsX.SetIntList("recommendedEquips", recommendedEquips);
@@ -611,17 +609,17 @@ public class EquipDataManager
         List<int> curEquipGrp = equipGrpByTypeShow[(int)recommandData.type - 1];
         curEquipGrp.Remove(recommandData.id);
         int tempId = 0;
-        int count2 = curEquipGrp.Count;
-        int i2 = 0;
-        for (; i2 < count2; i2++)
+        int count = curEquipGrp.Count;
+        int i = 0;
+        for (; i < count; i++)
         {
-            tempId = curEquipGrp[i2];
+            tempId = curEquipGrp[i];
             if (!IsOwnedEquip(tempId) && tempId > recommandData.id)
             {
                 break;
             }
         }
-        curEquipGrp.Insert(i2, recommandData.id);
+        curEquipGrp.Insert(i, recommandData.id);
     }
 
 
@@ -634,39 +632,39 @@ public class EquipDataManager
         List<int> curEquipGrp = equipGrpByTypeShow[(int)equipData.type - 1];
         int tempEquipId = 0;
         int soltIndex = 0;
-        int units = equipData.id;
+        int equipId = equipData.id;
         int startIndex = 0;
-        int rId = recommendedEquips[((int)equipData.type) - 1];
+        int recommendId = recommendedEquips[((int)equipData.type) - 1];
 
 
-        if (equipData.type != EquipType.gear && rId != -1)
+        if (equipData.type != EquipType.gear && recommendId != -1)
         {
             startIndex = 1;
         }
-        curEquipGrp.Remove(units);
+        curEquipGrp.Remove(equipId);
         // Buying the recommended item clears it, so no front slot is kept.
-        if (units == rId)
+        if (equipId == recommendId)
         {
             DislodgeRecommended(equipData);
             startIndex = 0;
         }
         soltIndex = startIndex;
 
-        int count2 = curEquipGrp.Count;
-        for (; soltIndex < count2; soltIndex++)
+        int count = curEquipGrp.Count;
+        for (; soltIndex < count; soltIndex++)
         {
             tempEquipId = curEquipGrp[soltIndex];
             if (!IsOwnedEquip(tempEquipId))
             {
                 break;
             }
-            if (tempEquipId > units)
+            if (tempEquipId > equipId)
             {
                 break;
             }
         }
 
-        curEquipGrp.Insert(soltIndex, units);
+        curEquipGrp.Insert(soltIndex, equipId);
     }
 
     public static void DislodgeRecommended(EquipData equipData)
@@ -690,12 +688,12 @@ public class EquipDataManager
 
         equipRecomStatus[((int)type) - 1] = status;
         
-        List<int> equipRecomStatus2 = new List<int>();
+        List<int> statusValues = new List<int>();
         for (int i = 0; i < equipTypeCount; i++)
         {
-            equipRecomStatus2.Add((int)equipRecomStatus[i]);
+            statusValues.Add((int)equipRecomStatus[i]);
         }
-        PlayerPrefsX.SetIntList("recommendedStatus", equipRecomStatus2);
+        PlayerPrefsX.SetIntList("recommendedStatus", statusValues);
     }
 
     public static EquipRecomStatus GetRecommandStatus(EquipType type)
@@ -721,8 +719,7 @@ public class EquipDataManager
 
     public static int GetEquipShowIndex(EquipType type, int equipId)
     {
-        var tempList = GetEquipGrpShow(type);
-        return tempList.IndexOf(equipId);
+        return GetEquipGrpShow(type).IndexOf(equipId);
     }
 
     /// <summary>
@@ -760,8 +757,7 @@ public class EquipDataManager
     {
         if (propType == PropType.stability)
         {
-            int tempLev = (int)propAddtion;
-            return "lev." + tempLev;
+            return "lev." + (int)propAddtion;
         }
         else if (propType == PropType.windResistance)
         {
