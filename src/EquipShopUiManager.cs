@@ -397,7 +397,7 @@ public class EquipShopUiManager : MonoBehaviour
             Text txtPropName = item.transform.Find("txtPropItem").GetComponent<Text>();
             txtPropName.text = typeData.name;
 
-            float level = EquipDataManager.GetEquipPropData(equipData, (PropType)propType, 0);
+            float propValue = EquipDataManager.GetEquipPropData(equipData, (PropType)propType, 0);
 
             Slider sldProp = item.transform.Find("sldPropItem").GetComponent<Slider>();
             // The bar fill is the item's level over the number of levels for that property. For
@@ -406,7 +406,7 @@ public class EquipShopUiManager : MonoBehaviour
 
 
             Text txtPercent = item.transform.Find("txtPercent").GetComponent<Text>();
-            txtPercent.text = EquipDataManager.GetPropDataDesc((PropType)propType, level);
+            txtPercent.text = EquipDataManager.GetPropDataDesc((PropType)propType, propValue);
         }
 
         ShowEquipBuy();
@@ -607,7 +607,7 @@ public class EquipShopUiManager : MonoBehaviour
         string goldImgUrl = "ArcherySprite/public/";
 
         // currency 0 means gold. Any other value means diamonds.
-        if (equipData.currency == 0)
+        if (equipData.currency == CurrencyType.gold)
             goldImgUrl += "ne_jb_2";
         else
             goldImgUrl += "ne_qb_1";
@@ -1042,7 +1042,7 @@ public class EquipShopUiManager : MonoBehaviour
         Image imageGole = goEquipItem.transform.Find("imgGole").GetComponent<Image>();
         string goleUrl = "ArcherySprite/public/";
         // The coin icon follows the item's currency, with 0 meaning gold.
-        if (equipData.currency == 0)
+        if (equipData.currency == CurrencyType.gold)
         {
             goleUrl += "ne_jb_1";
         } 
