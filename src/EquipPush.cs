@@ -47,11 +47,10 @@ public class EquipPush : MonoBehaviour
 
         // The prop rows are rebuilt from scratch. The old rows are removed at the end of the
         // frame, after the new ones have been added.
-        GameObject palTemp = transform.Find("palProp").gameObject;  //楼层
-        for (int i = 0; i < palTemp.transform.childCount; ++i)
+        GameObject palProp = transform.Find("palProp").gameObject;  //楼层
+        for (int i = 0; i < palProp.transform.childCount; ++i)
         {
-            GameObject o = palTemp.transform.GetChild(i).gameObject;
-            Destroy(o);
+            Destroy(palProp.transform.GetChild(i).gameObject);
         }
 
 
@@ -60,15 +59,15 @@ public class EquipPush : MonoBehaviour
         {
             int propType = equipData.levelDataList[i].propType;
             GameObject propItem = Instantiate(palPropItem);
-            propItem.transform.SetParent(palTemp.transform, false);
-            PropTypeData p = EquipDataManager.GetPropTypeData(propType);
+            propItem.transform.SetParent(palProp.transform, false);
+            PropTypeData typeData = EquipDataManager.GetPropTypeData(propType);
             Text txtName = propItem.transform.Find("txtPropItem").GetComponent<Text>();
-            txtName.text = p.name;
+            txtName.text = typeData.name;
             float value = EquipDataManager.GetEquipPropData(equipData, (PropType)propType);
             Slider sliPercent = propItem.transform.Find("sldPropItem").GetComponent<Slider>();
             // The slider fill is level divided by the number of levels. For example, level 3 of 5
             // gives 0.6.
-            sliPercent.value = (float)equipData.levelDataList[i].level / p.levelDataList.Count;
+            sliPercent.value = (float)equipData.levelDataList[i].level / typeData.levelDataList.Count;
             Text txtPercent = propItem.transform.Find("txtPercent").GetComponent<Text>();
             txtPercent.text = EquipDataManager.GetPropDataDesc((PropType)propType, value);
         }
@@ -98,8 +97,7 @@ public class EquipPush : MonoBehaviour
                 GameObject moving = erulerObj.transform.Find("Animater").gameObject;
                 for (int i = 0; i < moving.transform.childCount; ++i)
                 {
-                    GameObject o = moving.transform.GetChild(i).gameObject;
-                    Destroy(o);
+                    Destroy(moving.transform.GetChild(i).gameObject);
                 }
             }
         }
@@ -147,8 +145,8 @@ public class EquipPush : MonoBehaviour
                 else
                 {
                     glover.SetActive(true);
-                    string classPath = "prefeb/game/character/Materials/" + equipData.fileName[i];
-                    glover.GetComponent<SkinnedMeshRenderer>().material = Resources.Load(classPath, typeof(Material)) as Material; 
+                    string materialPath = "prefeb/game/character/Materials/" + equipData.fileName[i];
+                    glover.GetComponent<SkinnedMeshRenderer>().material = Resources.Load(materialPath, typeof(Material)) as Material; 
                 }
             }
         }
