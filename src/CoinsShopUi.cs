@@ -87,12 +87,11 @@ public class CoinsShopUi : MonoBehaviour {
 		// Destroy is deferred to end of frame, so childCount and GetChild stay stable during this
 		// loop.
 		for (int i = 0; i < content.transform.childCount; i++) {
-			GameObject itemObj= content.transform.GetChild(i).gameObject;
-			Destroy(itemObj);
+			Destroy(content.transform.GetChild(i).gameObject);
 		}
 		int cntData= RechargeDataManager.GetGoldDatasCount ();
 		for (int i = 0; i < cntData; i++) {
-			GameObject coinItem= (GameObject)GameObject.Instantiate (coinsItem);
+			GameObject coinItem= GameObject.Instantiate (coinsItem);
 			coinItem.transform.SetParent(content.transform, false);
 			CoinsShopItem script= coinItem.GetComponent<CoinsShopItem>();
 			script.SetCurrencyInfo (CurrencyType.gold, i);
@@ -128,15 +127,15 @@ public class CoinsShopUi : MonoBehaviour {
 				curCount = 1;
 			}
 			for (int i = 0; i < curCount; i++) {
-				GameObject obj= Instantiate(imgAwardModel);
-				obj.transform.SetParent(cvsCoinsShop.transform, false);
+				GameObject imgAward= Instantiate(imgAwardModel);
+				imgAward.transform.SetParent(cvsCoinsShop.transform, false);
 				float posX= UnityEngine.Random.Range(-posXRange, posXRange);
-				obj.transform.localPosition = obj.transform.localPosition + new Vector3(posX,0,0);
+				imgAward.transform.localPosition = imgAward.transform.localPosition + new Vector3(posX,0,0);
 				float time = UnityEngine.Random.Range(0.3f, 0.8f);
-				Tween tw = obj.GetComponent<Image>().rectTransform.DOLocalMoveY(posYRange, time, false);
+				Tween tw = imgAward.GetComponent<Image>().rectTransform.DOLocalMoveY(posYRange, time, false);
 				tw.SetEase(Ease.Linear);
 				// Each coin is destroyed after 1 s, longer than the longest 0.8 s fall.
-				GameObject.Destroy(obj.gameObject, 1.0f);
+				GameObject.Destroy(imgAward.gameObject, 1.0f);
 			}
 			yield return null;
 		}
