@@ -14,13 +14,13 @@ public class CoinsShopItem : MonoBehaviour {
 	void Start () {
 		// Looked up by scene name on every Start; if the controller is absent the field keeps
 		// whatever was assigned in the Inspector, and ClickBuy will then hit a null reference.
-		GameObject gb = GameObject.Find ("CoinShopUiController");
-		if (gb != null) {
-			coinsShopUi = gb.GetComponent<CoinsShopUi> ();
+		GameObject coinShopController = GameObject.Find ("CoinShopUiController");
+		if (coinShopController != null) {
+			coinsShopUi = coinShopController.GetComponent<CoinsShopUi> ();
 		}
-		GameObject gb1 = GameObject.Find ("DiamondShopUiController");
-		if (gb1 != null) {
-			diamondShopUi = gb1.GetComponent<DiamondShopUi> ();			
+		GameObject diamondShopController = GameObject.Find ("DiamondShopUiController");
+		if (diamondShopController != null) {
+			diamondShopUi = diamondShopController.GetComponent<DiamondShopUi> ();			
 		}
 	}
 
@@ -39,14 +39,14 @@ public class CoinsShopItem : MonoBehaviour {
 
 	public void SetItemContent () {
 		RechargeData data;
-		int cnt = 0;
+		int lastIndex = 0;
 		if (type == CurrencyType.gold) {
 			data = RechargeDataManager.GetGoldData (index);
-			// cnt is the last valid index, so "cnt - 1" below means the second-to-last item.
-			cnt = RechargeDataManager.GetGoldDatasCount () - 1;
+			// lastIndex is the last valid index, so "lastIndex - 1" below means the second-to-last item.
+			lastIndex = RechargeDataManager.GetGoldDatasCount () - 1;
 		} else {
 			data = RechargeDataManager.GetDiamondData (index);
-			cnt = RechargeDataManager.GetDiamondDatasCount () - 1;
+			lastIndex = RechargeDataManager.GetDiamondDatasCount () - 1;
 		}
 		//ticket
 		Text txtTicket= this.transform.Find ("txtTicket").GetComponent<Text>();
@@ -81,8 +81,8 @@ public class CoinsShopItem : MonoBehaviour {
 
 		GameObject imgDis =  this.transform.Find ("imgCutOff").gameObject;
 		// The cut-off badge stays only on even indices other than the second-to-last one; e.g.
-		// with 6 packs (cnt 5) it shows on 0 and 2, not on 4.
-		if (index % 2 == 1 || index == cnt - 1) {
+		// with 6 packs (lastIndex 5) it shows on 0 and 2, not on 4.
+		if (index % 2 == 1 || index == lastIndex - 1) {
 			imgDis.SetActive (false);
 		}
 	}
