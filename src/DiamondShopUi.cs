@@ -26,8 +26,7 @@ public class DiamondShopUi : CoinsShopUi
         // this loop runs and every old child gets removed.
         for (int i = 0; i < content.transform.childCount; ++i)
         {
-            GameObject o = content.transform.GetChild(i).gameObject;
-            Destroy(o);
+            Destroy(content.transform.GetChild(i).gameObject);
         }
        
         int shopCount = RechargeDataManager.GetDiamondDatasCount();
