@@ -224,22 +224,22 @@ public static int passNeedStar = 1;
     /// </summary>
     public static bool IsFailedAdvance(int targetNum)
     {
-        bool isPass = false;
+        bool isFailed = false;
         if (gameTargetList[targetNum].type == GameTargetType.MissArrowLessThan)
         {
             if (gameTargetRecord[targetNum] >= gameTargetList[targetNum].passData)
             {
-                isPass = true;
+                isFailed = true;
             }
         }
         else if (gameTargetList[targetNum].type == GameTargetType.JustSocre)
         {
             if (gameTargetRecord[targetNum] > gameTargetList[targetNum].passData)//超过指定成绩
             {
-                isPass = true;
+                isFailed = true;
             }
         }
-        return isPass;
+        return isFailed;
     }
 
     /// <summary>
@@ -468,19 +468,17 @@ public static int passNeedStar = 1;
     {
         GameLevData levData = MissionDataManager.GetCurMissionData(index);
         EquipData newEquipData = EquipDataManager.GetCurEquipData(EquipType.gear);
-        int awardFinal = Mathf.FloorToInt(levData.reward * EquipDataManager.GetPropAdd(PropType.bounds));
-        return awardFinal;
+        return Mathf.FloorToInt(levData.reward * EquipDataManager.GetPropAdd(PropType.bounds));
     }
 
     public static int BalanceMissionAward(int index)
     {
         GameLevData levData = MissionDataManager.GetCurMissionData(index);
         // Only awardType 1 is scaled by the bonus prop. Any other type pays the raw reward.
-        if (levData.awardType == 1)
+        if (levData.awardType == (int)AwardType.gold)
         {
             EquipData newEquipData = EquipDataManager.GetCurEquipData(EquipType.gear);
-            int awardFinal = Mathf.FloorToInt(levData.reward * EquipDataManager.GetPropAdd(PropType.bounds));
-            return awardFinal;
+            return Mathf.FloorToInt(levData.reward * EquipDataManager.GetPropAdd(PropType.bounds));
         }
         else
         {
