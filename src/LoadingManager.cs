@@ -141,31 +141,31 @@ public class LoadingManager : MonoBehaviour
 	/// </summary>
 	bool CheckLoadFinish()
 	{
-		bool b1 = false;
-		bool b2 = false;
+		bool isDataPrepare = false;
+		bool isLoadFinish = false;
 		if (GameDataManager.isGameDataPrepare)
 		{
-			b1 = true;
+			isDataPrepare = true;
 		}
 		else
 		{
-			b1 = false;
+			isDataPrepare = false;
 		}
-		if (b1)
+		if (isDataPrepare)
 		{
 			if (GameDataManager.gameMode == GameMode.challenge)
 			{
 				if (AIChallegeDataManager.isChallengeAIReady)
 				{
-					b2 = true;
+					isLoadFinish = true;
 				}
 			}
 			else
 			{
-				b2 = true;
+				isLoadFinish = true;
 			}
 		}
-		return b2;
+		return isLoadFinish;
 	}
 
 	void Update()
