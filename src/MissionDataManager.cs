@@ -176,28 +176,28 @@ public class MissionDataManager
 					curMissions.Add (uncompeleteMissions [i]);
 				}
 			} else if (uncompeleteMissions.Count > missionDatas.Count - GameConfig.prepMissionCount * 2) {
-				int vv = 50;
+				int leftOutCount = 50;
 				for (int i = 0; i < missionCount; i++) {
-					int curIndex = -1;
+					int randIndex = -1;
 					int curID = -1;
 					do {
 						// Only draws from the front of the list, leaving out the last 50 entries;
 						// it needs more than 50 plus five distinct entries, or Range returns 0 and
 						// the loop never ends.
-						curIndex = UnityEngine.Random.Range (0, uncompeleteMissions.Count - vv);
-						curID = uncompeleteMissions [curIndex];
+						randIndex = UnityEngine.Random.Range (0, uncompeleteMissions.Count - leftOutCount);
+						curID = uncompeleteMissions [randIndex];
 					} while (curMissions.IndexOf (curID) >= 0);
 					curMissions.Add (curID);
 				}
 			} else {
 				for (int i = 0; i < missionCount; i++) {
-					int curIndex = -1;
+					int randIndex = -1;
 					int curID = -1;
 					// Redraws until the id is new in the pool; more than five entries are left
 					// here, so five distinct ids exist.
 					do {
-						curIndex = UnityEngine.Random.Range (0, uncompeleteMissions.Count);
-						curID = uncompeleteMissions [curIndex];
+						randIndex = UnityEngine.Random.Range (0, uncompeleteMissions.Count);
+						curID = uncompeleteMissions [randIndex];
 					} while (curMissions.IndexOf (curID) >= 0);
 					curMissions.Add (curID);
 				}
@@ -240,8 +240,7 @@ public class MissionDataManager
 
 	public static GameLevData GetCurMissionData (int index)
 	{
-		GameLevData temp = missionDatas [curMissions [index]];
-		return temp;
+		return missionDatas [curMissions [index]];
 	}
 
 	public static GameLevData GetCurMissionLevData ()
