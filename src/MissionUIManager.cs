@@ -166,14 +166,14 @@ public class MissionUIManager : MonoBehaviour
 
     public void ReOrderMissionItems(int index)
     {
-		int newAnimIndex = 0;
+		int newIndex = 0;
         for (int i = 0; i < contentMissions.transform.childCount; i++)
         {
 			if(index != i){
 				GameObject go = contentMissions.transform.GetChild(i).gameObject; 
 				MissionItemManager mm = go.GetComponent<MissionItemManager>();
-				mm.SetMissionIdx(newAnimIndex);
-				newAnimIndex ++; 
+				mm.SetMissionIdx(newIndex);
+				newIndex ++; 
 			}
 		}
     }
@@ -341,9 +341,9 @@ public class MissionUIManager : MonoBehaviour
         float flyDistance = -(Screen.height / 2 + 10);
         float posXRange = Screen.width / 2 - 10;
 
-        posXRange = (float)posXRange / GameDataManager.screenScale.x;
-        flyDistance = (float)flyDistance / GameDataManager.screenScale.y;
-        int awardGold = GameLevTargetManager.BalanceMissionAward(index);
+        posXRange = posXRange / GameDataManager.screenScale.x;
+        flyDistance = flyDistance / GameDataManager.screenScale.y;
+        int award = GameLevTargetManager.BalanceMissionAward(index);
         GameDataManager.ChangeExp(Mathf.FloorToInt(GameConfig.expMission * EquipDataManager.GetPropAdd(PropType.skill)));
         txtExp.text = GameDataManager.exp.ToString();
         
@@ -351,22 +351,22 @@ public class MissionUIManager : MonoBehaviour
 
         GameLevData levData = MissionDataManager.GetCurMissionData(index);
         MissionDataManager.CheckMissionFinish(levData.id);
-        if(levData.awardType == 2){
-            GameDataManager.ChangeDiamond(awardGold);
+        if(levData.awardType == (int)AwardType.diamond){
+            GameDataManager.ChangeDiamond(award);
             topUiManager.diamondShopUi.RechargeEvent();
         }
-        else if(levData.awardType == 1){
-            GameDataManager.ChangeGold(awardGold);
+        else if(levData.awardType == (int)AwardType.gold){
+            GameDataManager.ChangeGold(award);
             topUiManager.coinsShopUi.RechargeEvent();
         }
-        else if(levData.awardType == 3){
-            GameDataManager.ChangeStrenth(awardGold);
+        else if(levData.awardType == (int)AwardType.strength){
+            GameDataManager.ChangeStrenth(award);
             RechargeStrenthEvent();
         }
             
 
         MissionDataManager.RemoveMissionAfterAward(index);
-        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,awardGold,0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,award,0);
     }
 
     public void RechargeStrenthEvent()
@@ -381,7 +381,7 @@ public class MissionUIManager : MonoBehaviour
         int awardImgCount = 50;
         float posXRange = Screen.width / 2 - 10;
 
-        posXRange = (float)posXRange / GameDataManager.screenScale.x;
+        posXRange = posXRange / GameDataManager.screenScale.x;
 
         for (int i = 0; i < awardImgCount; i++)
         {
@@ -415,7 +415,7 @@ public class MissionUIManager : MonoBehaviour
         //领取奖励
         Image btmTicket = UIBaseManager.ImageArrMoveUp("btmTicket", transform, 50.0f, true, initPos);
 
-        StartCoroutine(RemoveGmoAndGotoLoadingDelay(btmTicket.gameObject, 1.5f));
+        StartCoroutine(RemoveGmoDelay(btmTicket.gameObject, 1.5f));
     }
 
     IEnumerator ShowAwardProcess(Vector3 initPos,AwardType type,int award)
@@ -424,7 +424,7 @@ public class MissionUIManager : MonoBehaviour
         //领取奖励
         Image btmAward = UIBaseManager.AwardPromMoveUp(transform, 75.0f, type, award, initPos);
 
-        StartCoroutine(RemoveGmoAndGotoLoadingDelay(btmAward.gameObject, 1.5f));
+        StartCoroutine(RemoveGmoDelay(btmAward.gameObject, 1.5f));
         topUiManager.RereshCurrencyDelay(type);
     }
 
@@ -433,10 +433,10 @@ public class MissionUIManager : MonoBehaviour
         Destroy(obj);
     }
 
-    IEnumerator RemoveGmoAndGotoLoadingDelay(GameObject gameObject, float delaytime)
+    IEnumerator RemoveGmoDelay(GameObject gmo, float delaytime)
     {
         yield return new WaitForSeconds(delaytime);
-        Destroy(gameObject);
+        Destroy(gmo);
     }
 
     void Compelete()
