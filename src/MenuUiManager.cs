@@ -608,8 +608,7 @@ public class MenuUiManager : MonoBehaviour
     public void ClickBtnReload()
     {
         GameDataManager.isReloadOver = false;
-        string nextSceneName = "loading";
-        SceneOperator.GotoScene(nextSceneName);
+        SceneOperator.GotoScene("loading");
     }
      
 }

@@ -79,8 +79,8 @@ public class MissionItemManager : MonoBehaviour
             retSB.Append(GameLevTargetManager.GetTargetDescForMission(retLevData.gameTargetList[idx]));
         }
         retTargetText.text = retSB.ToString();
-        Image havingCountImg = transform.Find("imgGold").GetComponent<Image>();
-        UIBaseManager.SetAwardTypeSprite((AwardType)(retLevData.awardType), ref havingCountImg);
+        Image awardImg = transform.Find("imgGold").GetComponent<Image>();
+        UIBaseManager.SetAwardTypeSprite((AwardType)(retLevData.awardType), ref awardImg);
         int retGold = GameLevTargetManager.BalanceMissionReward(index);
         Text retGoldText = transform.Find("txtGold").GetComponent<Text>();
         retGoldText.text = "x " + retGold.ToString();
@@ -99,8 +99,7 @@ public class MissionItemManager : MonoBehaviour
         // curIndex must be set before loading so the game scene knows which mission to play.
         MissionDataManager.curIndex = index;
         GameLevTargetManager.ResetTargetData();
-        string nextSceneName = "Loading";
-        SceneOperator.GotoScene(nextSceneName);
+        SceneOperator.GotoScene("Loading");
     }
 
     public void RemoveAfterAward()

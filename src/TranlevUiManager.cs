@@ -225,9 +225,8 @@ public class TranlevUiManager : MonoBehaviour {
 
         // goto play
         GameLevTargetManager.ResetTargetData();
-        string nextScene = "loading";
 
-        SceneOperator.GotoScene(nextScene);
+        SceneOperator.GotoScene("loading");
     }
 
     public void ResfreshLeveBorder()
