@@ -222,7 +222,7 @@ public class MissionUiControl : GameUiManger
     {
         txtArrowCount.gameObject.SetActive(false);
         txtCutdown.gameObject.SetActive(true);
-        txtCutdown.text = ((int)((MissionController)gameControl).cutDownTime).ToString();
+        txtCutdown.text = ((int)gameControl.cutDownTime).ToString();
         Invoke("RefreshLastTime", 0.2f);
     }
 
