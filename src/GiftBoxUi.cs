@@ -373,15 +373,15 @@ public class GiftBoxUi : MonoBehaviour {
 	/// </summary>
 	public void ReOrderItems()
 	{
-		int curIndex2 = 0;
+		int newIndex = 0;
 		for (int i=0;i<giftContent.transform.childCount;i++)
 		{
 			if (curIndex != i)
 			{
 				GameObject item = giftContent.transform.GetChild(i).gameObject;
 				GiftBoxItem boxItem = item.GetComponent<GiftBoxItem>();
-				boxItem.index = curIndex2;
-				curIndex2 ++;
+				boxItem.index = newIndex;
+				newIndex ++;
 			}
 		}
 	}
