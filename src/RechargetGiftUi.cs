@@ -161,8 +161,8 @@ public class RechargetGiftUi : MonoBehaviour {
 			}
 			GameObject succObj = UIBaseManager.PushNewBorder("palBuyGiftSuccess", cvsUI.transform, BorderShowMode.scaleUp);
 			Text txtRes = succObj.transform.Find("Text").GetComponent<Text>();
-			RechargeGiftData data1 = GiftDataManager.GetRechargetGiftData(curIndex);
-			txtRes.text = "You have got "+GeGiftContentDesc(data1) + ", enjoy your game!";
+			RechargeGiftData giftData = GiftDataManager.GetRechargetGiftData(curIndex);
+			txtRes.text = "You have got "+GeGiftContentDesc(giftData) + ", enjoy your game!";
 		} else {
 			GameObject succObj = UIBaseManager.PushNewBorder("palCompleteSuccess", cvsUI.transform, BorderShowMode.scaleUp);
 			Text txtRes = succObj.transform.Find("Text").GetComponent<Text>();
