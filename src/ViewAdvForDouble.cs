@@ -63,8 +63,8 @@ public class ViewAdvForDouble : MonoBehaviour {
 			var img = objAwards [i].transform.Find ("imgAward").GetComponent<Image> ();
 			UIBaseManager.SetAwardTypeSprite (awtypes [i], ref img);
 
-			var count = objAwards [i].transform.Find ("txtAward").GetComponent<Text> ();
-			count.text = awards [i].ToString();
+			var txtAward = objAwards [i].transform.Find ("txtAward").GetComponent<Text> ();
+			txtAward.text = awards [i].ToString();
 		}
 		for (int i = awardCount; i < objAwards.Length; i++) {
 			objAwards [i].SetActive (false);
@@ -100,11 +100,11 @@ public class ViewAdvForDouble : MonoBehaviour {
 			if (awtypes[i] == AwardType.gold) {
 				int addGold = awards[i];
 				GameDataManager.ChangeGold (addGold);
-				UmengTrack.Track (UmengTrack.TRACK_ID.Bonus,2,string.Empty,string.Empty,addGold,0);
+				UmengTrack.Track (UmengTrack.TRACK_ID.Bonus,(int)BonusType.video,string.Empty,string.Empty,addGold,0);
 			} else if (awtypes[i] == AwardType.diamond) {
 				int addDiamond = awards[i];
 				GameDataManager.ChangeDiamond (addDiamond);
-				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem,2,"diamond",string.Empty,addDiamond,1);
+				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem,(int)BonusType.video,"diamond",string.Empty,addDiamond,1);
 			} else if (awtypes[i] == AwardType.strength) {
 				int addStrength = awards[i];
 				GameDataManager.ChangeStrenth (addStrength);
