@@ -215,10 +215,10 @@ public class DailyUi : MonoBehaviour {
 			float delay = 0;
 			if(data.awtype[i] == AwardType.gold){
 				GameDataManager.ChangeGold (data.award[i]);
-				UmengTrack.Track (UmengTrack.TRACK_ID.Bonus, 4, string.Empty, string.Empty, data.award[i], 0f);
+				UmengTrack.Track (UmengTrack.TRACK_ID.Bonus, (int)BonusType.task, string.Empty, string.Empty, data.award[i], 0f);
 			}else if(data.awtype[i] == AwardType.diamond){
 				GameDataManager.ChangeDiamond(data.award[i]);
-				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem, 4, "diamond", string.Empty, data.award[i],1);
+				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem, (int)BonusType.task, "diamond", string.Empty, data.award[i],1);
 			}else if(data.awtype[i] == AwardType.strength){
 				GameDataManager.ChangeStrenth(data.award[i]);
 			}else{
