@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The game scene's camera shake (J9).
+// The game scene's camera shake.
 public class CameraShakeTests
 {
 	public CameraShakeTests() { EngineHost.Reset(); EngineHost.ThrowOnException = true; }

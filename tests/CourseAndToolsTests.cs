@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J8 the tutorial (CourseController, GameCourseManager, CourseUiManager), J7 the simulated challenge players (AIPlayer,
-// AIManager), J22 the developer tools (GameSenceInitor's test mode, TestBowParam, TestRocker).
+// The tutorial (CourseController, GameCourseManager, CourseUiManager), the simulated challenge players (AIPlayer,
+// AIManager) and the developer tools (GameSenceInitor's test mode, TestBowParam, TestRocker).
 public class CourseAndToolsTests
 {
 	// The course's prefabs: the controller with one shooter, and its HUD with the lesson panel "gameCourse", the
@@ -138,7 +138,7 @@ public class CourseAndToolsTests
 		Assert.Equal("cvsMainMenu", UIBaseManager.GetTopUiName());
 	}
 
-	// J7: the challenge's simulated players (AIManager's AIPlayers, levels 1..7 then again) shoot their planned
+	// The challenge's simulated players (AIManager's AIPlayers, levels 1..7 then again) shoot their planned
 	// arrows once the player is done; the player's rank counts those with more rings.
 	[Fact]
 	public void TheSimulatedPlayersShootTheirArrowsToTheEndAndRankThePlayer()
@@ -196,7 +196,7 @@ public class CourseAndToolsTests
 			}
 	}
 
-	// J22: the developer plays the game scene itself (a new process): GameSenceInitor's test switches load every
+	// The developer plays the game scene itself (a new process): GameSenceInitor's test switches load every
 	// table and start the chosen training level; TestBowParam's fields then tune the controller's shooterMovement,
 	// whose speed type picks the aim curve the player's drag goes through.
 	[Fact]
@@ -258,7 +258,7 @@ public class CourseAndToolsTests
 		Assert.Equal(turns[0] * 3, turns[1], 3);
 	}
 
-	// J22 TestRocker: the drag's axes push its capsule each frame, the push held at maxForce along its direction.
+	// TestRocker: the drag's axes push its capsule each frame, the push held at maxForce along its direction.
 	[Fact]
 	public void TheRockerIsPushedByTheDragUpToItsMaximumForce()
 	{

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J11/J12 data rules: buying, wearing and the day's recommendations (EquipDataManager), with the tables as loaded.
+// Equipment data rules: buying, wearing and the day's recommendations (EquipDataManager), with the tables as loaded.
 public class EquipRulesTests
 {
 	// The shop's purchase (EquipShopUiManager.BuyEquip): pay in the item's currency, then obtain it.

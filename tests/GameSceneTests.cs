@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J3/J4 game parts, J9, J10: training and mission levels played in the game scene through GameSenceInitor and
+// Training and mission levels played in the game scene through GameSenceInitor and
 // GameControl (GameScene plays the engine's, the player's and physics' part).
 public class GameSceneTests
 {

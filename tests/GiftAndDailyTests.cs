@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J15 gift packs, J16 gift boxes, J17 daily tasks, J19 double reward, J20 level-up and shop-guide events.
+// Gift packs, gift boxes, daily tasks, double reward, level-up and shop-guide events.
 public class GiftAndDailyTests
 {
 	static bool Shown(GameObject root, string path) => root.transform.Find(path).gameObject.activeSelf;

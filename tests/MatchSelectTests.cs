@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J5/J6 select and matching: ClassicSleceUI / RushSelectUi with their ClassicItem cards and SliderControl, the fee and
+// Classic and rush select and matching: ClassicSleceUI / RushSelectUi with their ClassicItem cards and SliderControl, the fee and
 // bow-threshold checks, PromptPropLimited, ClassicMatching / RushMatching taking the fee and going to the game scene.
 public class MatchSelectTests
 {

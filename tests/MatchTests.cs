@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J5/J6 game parts: ClassicControl and RushControl with their state machines, HUDs (ClassicUiManager, RushUiManager),
+// Classic and rush game parts: ClassicControl and RushControl with their state machines, HUDs (ClassicUiManager, RushUiManager),
 // the AI opponent (ClassicDentargMatch, RushDentargMatch) and the finish canvases (ClassicFinishManager,
 // RushFinishManager) in the menu scene the game goes back to.
 public class MatchTests

@@ -7,7 +7,7 @@ using Xunit;
 
 // The menu scene as the engine loads it after the loading scene: UiCvsManager with its canvases (built inactive
 // with the children their screens look up), the top bar and the shop controllers. The save has both gift packs
-// bought, so their push (J15) stays out, and today signed in unless asked otherwise.
+// bought, so their push stays out, and today signed in unless asked otherwise.
 class MenuScene
 {
 	public GameObject root;
@@ -146,7 +146,7 @@ class MenuScene
 	}
 }
 
-// J2, J3/J4 select parts, J18, J21: the menu scene's screens driven as the player's clicks and back key drive them.
+// The menu scene's screens driven as the player's clicks and back key drive them.
 public class MenuTests
 {
 	[Fact]

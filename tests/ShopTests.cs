@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu scene's shop canvases and bars (J11-J17, J19, J20), as the scene and the UI prefabs hold them.
+// The menu scene's shop canvases and bars, as the scene and the UI prefabs hold them.
 public class ShopScene
 {
 	public GameObject root;

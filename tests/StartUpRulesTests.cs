@@ -166,7 +166,7 @@ public class StartUpRulesTests
 		Assert.False(second.btnTry.gameObject.activeSelf);
 	}
 
-	// J2 settings: a switch turned off silences its sounds, and stays off when the program starts again.
+	// Settings: a switch turned off silences its sounds, and stays off when the program starts again.
 	[Fact]
 	public void SwitchedOffSoundsStaySilentAcrossARestart()
 	{

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J1: the first scene's LoadingManager loads every table and activates the scene it chose.
+// The first scene's LoadingManager loads every table and activates the scene it chose.
 public class StartUpTests
 {
 	static List<string> RunLoading(bool passedCourse)
