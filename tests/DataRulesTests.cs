@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: the rules of the player's state and the config tables, through the first commit's managers,
+// The rules of the player's state and the config tables, through the first commit's managers,
 // with the tables as LoadingManager loads them.
 public class DataRulesTests
 {
