@@ -13,7 +13,7 @@ public static class ResourceManager
 			Debug.LogError("ResourceManager: no prefab at " + path);
 			return null;
 		}
-		return Object.Instantiate(prefab) as GameObject;
+		return Object.Instantiate(prefab);
 	}
 
 	// Target prefabs (StandBridle, LineMoveBridle ...)
