@@ -607,7 +607,7 @@ public class EquipShopUiManager : MonoBehaviour
         string goldImgUrl = "ArcherySprite/public/";
 
         // currency 0 means gold. Any other value means diamonds.
-        if (equipData.currency == CurrencyType.gold)
+        if (equipData.currency == 0)
             goldImgUrl += "ne_jb_2";
         else
             goldImgUrl += "ne_qb_1";
@@ -1042,7 +1042,7 @@ public class EquipShopUiManager : MonoBehaviour
         Image imageGole = goEquipItem.transform.Find("imgGole").GetComponent<Image>();
         string goleUrl = "ArcherySprite/public/";
         // The coin icon follows the item's currency, with 0 meaning gold.
-        if (equipData.currency == CurrencyType.gold)
+        if (equipData.currency == 0)
         {
             goleUrl += "ne_jb_1";
         } 
