@@ -185,7 +185,7 @@ using DG.Tweening;
 			classicUiManager.BeginClassicGame();
 			status=ShootStatus.showSence;
 			GameDataManager.SetStaticData(GameStasticsType.classicRecord,GameDataManager.classicPlayCount+1);
-			UmengTrack.Track(UmengTrack.TRACK_ID.Level,1,ClassicDataManager.GetCurClassicData().umengID);
+			UmengTrack.Track(UmengTrack.TRACK_ID.Level,(int)UmengTrack.LevelParam.Start,ClassicDataManager.GetCurClassicData().umengID);
 			CheckHasAsync("cvsClassicSelect");
 			InitOtherParam();
 		}
@@ -349,7 +349,7 @@ using DG.Tweening;
 				GameSDKManager.s_instance.BeginSumbitGGPScoreProc(GameDataManager.classicWinGold,strenth);
 				isWinGame=true;
 				DailyDataManager.AddCompPercetCount(TaskType.winGameTimes,1);
-				UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,5,string.Empty,string.Empty,earnGold);
+				UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,(int)BonusType.classic,string.Empty,string.Empty,earnGold);
 			}
 			else if(ClassicDataManager.gameResult==GameResult.draw)
 			{
@@ -368,9 +368,9 @@ using DG.Tweening;
 			}
 			GameDataManager.ChangeExp(addExp);
 			if(isWinGame)
-				UmengTrack.Track(UmengTrack.TRACK_ID.Level,2,ClassicDataManager.GetCurClassicData().umengID);
+				UmengTrack.Track(UmengTrack.TRACK_ID.Level,(int)UmengTrack.LevelParam.Win,ClassicDataManager.GetCurClassicData().umengID);
 			else
-				UmengTrack.Track(UmengTrack.TRACK_ID.Level,3,ClassicDataManager.GetCurClassicData().umengID);
+				UmengTrack.Track(UmengTrack.TRACK_ID.Level,(int)UmengTrack.LevelParam.Lose,ClassicDataManager.GetCurClassicData().umengID);
 			ClassicDentargMatch.GetInstance().BalanceEvaluate(isWinGame);
 			GameSDKManager.s_instance.HideBanner();
 			MusicManager.StopMusic();

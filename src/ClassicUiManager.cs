@@ -283,7 +283,7 @@ public class ClassicUiManager : GameUiBaseManager {
 		GameDataManager.SetStaticData(GameStasticsType.winSteak, 0);
 		MusicManager.StopMusic();
 		MusicManager.PlayMusic(0);
-		UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, ClassicDataManager.GetCurClassicData().umengID);
+		UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, ClassicDataManager.GetCurClassicData().umengID);
 		gameControl.CheckHasAsync("cvsClassicSelect");
 		gameControl.setShootStatus(ShootStatus.gameOver);
 	}

@@ -165,7 +165,7 @@ public class CoinsShopUi : MonoBehaviour {
 		MusicManager.PlaySoundWithEvent (SoundEvent.reward, -1);
 		GameDataManager.ChangeGold (GameConfig.goldPerAdv);
 		StartCoroutine (RecharSuccess ());
-		UmengTrack.Track (UmengTrack.TRACK_ID.Bonus, 2, string.Empty, string.Empty, GameConfig.goldPerAdv, 0f);
+		UmengTrack.Track (UmengTrack.TRACK_ID.Bonus, (int)BonusType.video, string.Empty, string.Empty, GameConfig.goldPerAdv, 0f);
 	}
 
 	/// <summary>

@@ -56,9 +56,6 @@ public enum AwardType
 public enum BonusType
 {
 	system = 1,
-	/// <summary>
-	/// The literal 2 that ViewAdvForDouble passes to UmengTrack.Track equals video's value.
-	/// </summary>
 	video = 2,
 	single = 3,
 	task = 4,

@@ -778,7 +778,7 @@ public class GameControl : MonoBehaviour
         {
             GameDataManager.ChangeExp(Mathf.FloorToInt(GameConfig.expTrain * EquipDataManager.GetPropAdd(PropType.skill)));
         }
-        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, 3, string.Empty, string.Empty, passLevAwardGold, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, (int)BonusType.single, string.Empty, string.Empty, passLevAwardGold, 0);
     }
 
     protected virtual void OverGameDelay()

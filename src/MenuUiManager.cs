@@ -495,7 +495,7 @@ public class MenuUiManager : MonoBehaviour
         GameDataManager.ChangeGold(GameConfig.goldPerAdv);
         coinsShopUi.RechargeEvent();
 
-        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, 2, string.Empty, string.Empty, GameConfig.goldPerAdv, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, (int)BonusType.video, string.Empty, string.Empty, GameConfig.goldPerAdv, 0);
     }
 
     //观看视频获得金币

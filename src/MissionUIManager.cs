@@ -334,7 +334,7 @@ public class MissionUIManager : MonoBehaviour
         GameEventManager.CheckHasEvent(GameEventType.firstLevup, GetComponent<FirstLevupSubscriber>());
         txtGold.text = GameDataManager.gold.ToString();
 	    txtExp.text = GameDataManager.exp.ToString();
-        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,awardGold,0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,(int)BonusType.single,string.Empty,string.Empty,awardGold,0);
     }
     public void RecharSuccess(int index)
     {
@@ -366,7 +366,7 @@ public class MissionUIManager : MonoBehaviour
             
 
         MissionDataManager.RemoveMissionAfterAward(index);
-        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,award,0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Bonus,(int)BonusType.single,string.Empty,string.Empty,award,0);
     }
 
     public void RechargeStrenthEvent()

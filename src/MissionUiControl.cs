@@ -179,7 +179,7 @@ public class MissionUiControl : GameUiManger
         MusicManager.PlayMusic(0);
         gameControl.CheckHasAsync("cvsMissionSelect");
         // Reports leaving the level to analytics before the shoot status becomes gameOver.
-        UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, GameDataManager.GetGameLevData().umengID, string.Empty, 0, 0);
         gameControl.setShootStatus(ShootStatus.gameOver);
     }
 

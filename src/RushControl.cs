@@ -175,7 +175,7 @@ public class RushControl : GameControl {
         rushUiManager.ReadyForGame();
         ChangeShootStatutsDelay();
         GameDataManager.SetStaticData(GameStasticsType.rushRecord, GameDataManager.rushPlayCount + 1);
-        UmengTrack.Track(UmengTrack.TRACK_ID.Level, 1, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Start, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
         StartCoroutine(GoToFinishUi("cvsRushSelect"));
     }
 
@@ -478,7 +478,7 @@ public class RushControl : GameControl {
             isWin = true;
             DailyDataManager.AddCompPercetCount(TaskType.winGameTimes, 1);
 
-            UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, 6, string.Empty, string.Empty, addGlod, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, (int)BonusType.timemode, string.Empty, string.Empty, addGlod, 0);
         }
         else if (RushDataManager.selfScore < RushDataManager.otherScore)
         {
@@ -497,16 +497,16 @@ public class RushControl : GameControl {
             GameDataManager.SetStaticData(GameStasticsType.winSteak, GameDataManager.winSteakCount + 1);
             isWin = true;
             DailyDataManager.AddCompPercetCount(TaskType.winGameTimes, 1);
-            UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, 6, string.Empty, string.Empty, addGlod, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Bonus, (int)BonusType.timemode, string.Empty, string.Empty, addGlod, 0);
         }
 
         if (isWin)
         {
-            UmengTrack.Track(UmengTrack.TRACK_ID.Level, 2, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Win, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
         }
         else
         {
-            UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
+            UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
         }
         RushDentargMatch.GetInstance().BalanceEvaluate(isWin);
         TrackRoundScore();

@@ -301,7 +301,7 @@ public class RushUiManager : GameUiBaseManager {
 
         #region 4
         //add Track
-        UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
+        UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
         #endregion
         gameControl.CheckHasAsync("cvsRushSelect");
 		gameControl.setShootStatus (ShootStatus.gameOver);
