@@ -203,9 +203,9 @@ public class CoinsShopUi : MonoBehaviour {
 		m_pruducts = JSON.Parse(products);
 	}
 	
-	protected IEnumerator RemoveGmoDelay(GameObject gameObject, float delaytime){
+	protected IEnumerator RemoveGmoDelay(GameObject objToRemove, float delaytime){
 		yield return new WaitForSeconds (delaytime);
-		Destroy (gameObject);
+		Destroy (objToRemove);
 	}
 
 	/// <summary>

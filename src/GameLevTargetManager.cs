@@ -474,7 +474,7 @@ public static int passNeedStar = 1;
     public static int BalanceMissionAward(int index)
     {
         GameLevData levData = MissionDataManager.GetCurMissionData(index);
-        // Only awardType 1 is scaled by the bonus prop. Any other type pays the raw reward.
+        // Only gold awards are scaled by the bonus prop. Any other type pays the raw reward.
         if (levData.awardType == (int)AwardType.gold)
         {
             EquipData newEquipData = EquipDataManager.GetCurEquipData(EquipType.gear);

@@ -117,7 +117,7 @@ public class GameMoveController : MonoBehaviour
 
         //目的：调整摄像机偏转角度
         {
-            // The camera follows the bow only in view mode 1, and only past the static limits,
+            // The camera follows the bow only in the joint view, and only past the static limits,
             // shifted by that margin. Inside the limits its angle is zero.
             if (GameConfig.aimViewMode != ViewMode.jointView)
                 return;

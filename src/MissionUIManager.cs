@@ -433,10 +433,10 @@ public class MissionUIManager : MonoBehaviour
         Destroy(obj);
     }
 
-    IEnumerator RemoveGmoDelay(GameObject gmo, float delaytime)
+    IEnumerator RemoveGmoDelay(GameObject objToRemove, float delaytime)
     {
         yield return new WaitForSeconds(delaytime);
-        Destroy(gmo);
+        Destroy(objToRemove);
     }
 
     void Compelete()

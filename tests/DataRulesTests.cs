@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules of the player's state and the config tables, through the first commit's managers,
+// The rules of the player's state and the config tables, through the game's own managers,
 // with the tables as LoadingManager loads them.
 public class DataRulesTests
 {

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Rules the start-up rests on: the day's sign-in and tasks refreshed by LoadingManager on a new day, the services'
-// replies parsed by GameSDKManager (fed by the first commit's SDKTestCaseManager), and the sound switches.
+// replies parsed by GameSDKManager (fed by the game's SDKTestCaseManager), and the sound switches.
 public class StartUpRulesTests
 {
 	static readonly string Yesterday = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
