@@ -44,7 +44,7 @@ public class RushDataManager {
 
 
 
-	public static void AddContinuityClassicCount(bool isWin)
+	public static void AddContinuityRushCount(bool isWin)
 	{
 		// A win resets the losing streak and a loss resets the winning streak. Both are saved
 		// every time.
