@@ -299,10 +299,8 @@ public class RushUiManager : GameUiBaseManager {
         MusicManager.StopMusic();
         MusicManager.PlayMusic(0);
 
-        #region 4
         //add Track
         UmengTrack.Track(UmengTrack.TRACK_ID.Level, (int)UmengTrack.LevelParam.Lose, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
-        #endregion
         gameControl.CheckHasAsync("cvsRushSelect");
 		gameControl.setShootStatus (ShootStatus.gameOver);
 	}
