@@ -869,8 +869,7 @@ public class CameraManager : MonoBehaviour
 		Quaternion fromrotation = frmTransform.rotation;
 		Vector3 dir = (targetPos - frompos).normalized;
 
-		Quaternion toRotation = Quaternion.LookRotation(dir);
-		return toRotation;
+		return Quaternion.LookRotation(dir);
 	}
 
     public bool CalCameraToBridleSpeed()
