@@ -141,7 +141,9 @@ public class MatchSelectTests
 
 		float t = 0;
 		Host.RunUntil(() => { t += Host.Frame; return UIBaseManager.GetTopUiName() == "cvsClassicSelect"; }, 5.5f);
-		Assert.InRange(t, 3f, 5.2f);
+		// t starts 0.1 s after the click (ClickTier's run) and counts the check before the first frame: the random 3 to 5 s
+		// from the click, up to the frame that reaches it, less two frames; t is a float sum.
+		Assert.InRange(t, 3f - 2 * Host.Frame - 0.001f, 5f - Host.Frame + 0.001f);
 		Assert.Equal(700, GameDataManager.gold);
 		Assert.Equal(GameDataManager.otherShowUserId, PlayerText(3 - self, "btmHead/txtName"));
 		Assert.Equal("PREPARE", PlayerText(3 - self, "btmHead/txtStatus"));

@@ -76,33 +76,35 @@ public class MatchTests
 	}
 
 	// The player, holding the drawn bow, aims and lets go; the arrow lands at offset from the (now stopped) target's centre.
-	static void Release(RushControl game, Vector2 offset)
+	// strike() runs after each frame run here, as the caller's loop runs it after its own frames.
+	static void Release(RushControl game, Vector2 offset, Action strike)
 	{
 		GameObject arrow = game.shooterManager.arrow;
 		GameScene.Aim(game, GameScene.Target.GetBridleCenterPos() + (Vector3)offset);
 		EngineHost.SetMouseButton(0, false);
-		Host.RunUntil(() => game.getShootStatus() != ShootStatus.aiming, 5);
+		Host.RunUntil(() => { strike(); return game.getShootStatus() != ShootStatus.aiming; }, 5);
 		GameScene.Target.OnCollisionEnter(new Collision(arrow.GetComponent<CapsuleCollider>(), default,
 			new ContactPoint { point = GameScene.Target.GetBridleCenterPos() + (Vector3)offset }));
 	}
 
-	// Plays the rush until the end: the AI's arrows land where they fly; the player draws whenever he can and
-	// holds, and shoots at shot() when it gives an offset. Returns the AI's arrow scores.
+	// Plays the rush until the end: the AI's arrows land where they fly, struck in the frame they are shot (the arrow follows
+	// a moving target a frame late, RushControl.AdjustOtherArrowFollowBridle); the player draws whenever he can and holds,
+	// and shoots at shot() when it gives an offset. Returns the AI's arrow scores.
 	static List<int> PlayRush(RushControl game, Func<Vector2?> shot, Func<bool> done)
 	{
 		var aiArrows = new List<int>();
 		ShooterManager ai = game.GetShooterManager(false);
+		Action strikeAi = () => { if (game.isAiShooting) aiArrows.Add(StrikeAlongFlight(ai.arrow, GameScene.Target)); };
 		Host.RunUntil(() =>
 		{
 			if (done())
 				return true;
-			if (game.isAiShooting)
-				aiArrows.Add(StrikeAlongFlight(ai.arrow, GameScene.Target));
+			strikeAi();
 			ShootStatus s = game.getShootStatus();
 			if (s == ShootStatus.idle || s == ShootStatus.drawArrow)
 				EngineHost.SetMouseButton(0, true);
 			else if (s == ShootStatus.aiming && shot() is Vector2 offset)
-				Release(game, offset);
+				Release(game, offset, strikeAi);
 			return false;
 		}, 60);
 		EngineHost.SetMouseButton(0, false);
@@ -298,9 +300,16 @@ public class MatchTests
 		Assert.Equal("YOU LOSE", Host.TextOf(finish, "txtResult"));
 		Assert.Equal("0", Host.TextOf(finish, "txtAward"));
 
-		// Won one of two, the recent average far below the best: the AI drops back below the average's row.
+		// Won one of two, the recent average far below the best: the AI drops one or two rows below the average's row (the one
+		// after the last whose minEvaluate the average reaches), unless one win in two reaches that row's expected win rate:
+		// then a single loss leaves the AI where it was.
+		List<GameAiMatch> rows = ai.GetAiMatchData(1).matchData;
+		int avgRow = rows.FindAll(m => m.minEvaluate <= PlayerPrefsX.GetIntList("classicAi_avgEvaluate")[0]).Count + 1;
 		ReplayClassic(1, 1);
-		Assert.InRange(ai.GetAiLev(), 1, lev - 1);
+		if (rows[avgRow - 1].reWinRate > 0.5f)
+			Assert.InRange(ai.GetAiLev(), Mathf.Max(1, avgRow - 2), avgRow - 1);
+		else
+			Assert.Equal(lev, ai.GetAiLev());
 	}
 
 	[Fact]
