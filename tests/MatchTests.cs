@@ -301,10 +301,11 @@ public class MatchTests
 		Assert.Equal("0", Host.TextOf(finish, "txtAward"));
 
 		// Won one of two, the recent average far below the best: the AI drops one or two rows below the average's row (the one
-		// after the last whose minEvaluate the average reaches), unless one win in two reaches that row's expected win rate:
-		// then a single loss leaves the AI where it was.
+		// after the last whose minEvaluate the average reaches, kept within 2 and the second-last row), unless one win in two
+		// reaches that row's expected win rate: then a single loss leaves the AI where it was.
 		List<GameAiMatch> rows = ai.GetAiMatchData(1).matchData;
-		int avgRow = rows.FindAll(m => m.minEvaluate <= PlayerPrefsX.GetIntList("classicAi_avgEvaluate")[0]).Count + 1;
+		int avg = PlayerPrefsX.GetIntList("classicAi_avgEvaluate")[0];
+		int avgRow = Mathf.Clamp(rows.FindAll(m => m.minEvaluate <= avg).Count + 1, 2, rows.Count - 1);
 		ReplayClassic(1, 1);
 		if (rows[avgRow - 1].reWinRate > 0.5f)
 			Assert.InRange(ai.GetAiLev(), Mathf.Max(1, avgRow - 2), avgRow - 1);
